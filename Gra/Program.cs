@@ -8,6 +8,7 @@ using UnityEngine.UI;
 public static class Gra
 {
 	public static int scena;
+	static bool wczytano;
 
 	public static void Main()
 	{
@@ -20,7 +21,8 @@ public static class Gra
 	{
 		Silnik.sceny[0] = Scena0.Buduj;
 		Silnik.sceny[1] = Scena1.Buduj;
-		Silnik.ZaladowanoScene = s => { scena = s; Console.WriteLine("Scena " + s); };
+		Silnik.sceny[2] = Scena2.Buduj;
+		Silnik.ZaladowanoScene = s => { scena = s; wczytano = true; Console.WriteLine("Scena " + s); };
 		Silnik.Uruchom(0);
 		Silnik.Klatka();
 	}
@@ -72,6 +74,8 @@ public static class Gra
 			default: Console.WriteLine("Nieznane polecenie: " + s[0]); break;
 		}
 		for (int i = 0; i < klatki && !Silnik.Zakonczono; i++) Silnik.Klatka();
+		// Po wczytaniu sceny gracz widzi ją dopiero po pierwszej klatce
+		for (; wczytano && !Silnik.Zakonczono; Silnik.Klatka()) wczytano = false;
 		return !Silnik.Zakonczono;
 	}
 
@@ -94,6 +98,13 @@ public static class Gra
 		}
 		var poczatek = Komponent<Poczatek>();
 		if (poczatek) Console.WriteLine("Segmenty: " + string.Join(" ", Enumerable.Range(0, 6).Select(i => poczatek.model.GetChild(i).localScale.x.ToString("0.0", CultureInfo.InvariantCulture))));
+		var edytor = Komponent<Edytor>();
+		if (edytor)
+		{
+			for (int i = 0; i < edytor.listaObiekt.Count; i++)
+				Console.WriteLine($"Część {i}: {(edytor.listaObiekt[i] ? edytor.listaObiekt[i] : edytor.listaObiekt2[i]).name}" + string.Concat(new[] { edytor.listaObiekt[i], edytor.listaObiekt2[i] }.Where(c => c).Select(c => " " + Pozycja(c))) + " rozmiar " + edytor.listaRozmiar[i]);
+			Console.WriteLine("Oko: " + edytor.okoMaterial.color);
+		}
 		var audio = GameObject.FindGameObjectWithTag("Audio");
 		var zrodlo = audio ? audio.GetComponent<AudioSource>() : null;
 		Console.WriteLine("Muzyka: " + (zrodlo && zrodlo.isPlaying ? zrodlo.clip.name : "cisza"));

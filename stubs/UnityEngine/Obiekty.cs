@@ -108,11 +108,11 @@ namespace UnityEngine
 			Zbierz(transform, wynik);
 			return wynik.ToArray();
 		}
+		// Sam obiekt zawsze, dzieci tylko aktywne
 		static void Zbierz<T>(Transform t, List<T> wynik)
 		{
-			if (!t.gameObject.activeInHierarchy) return;
 			foreach (var c in t.gameObject.komponenty) if (!c.zniszczony && c is T x) wynik.Add(x);
-			foreach (var d in t.dzieci) Zbierz(d, wynik);
+			foreach (var d in t.dzieci) if (d.gameObject.activeSelf) Zbierz(d, wynik);
 		}
 		public T GetComponentInParent<T>()
 		{
