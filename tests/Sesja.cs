@@ -42,3 +42,40 @@ public abstract class Sesja : IDisposable
 		return wyjscie.ToString();
 	}
 }
+
+// Zapisany profil 0 z teksturą, jak po scenie 1 i poprzednich poziomach
+public abstract class SesjaProfilu : Sesja
+{
+	protected void Profil(int mapa, int punkty, int posilek = 0)
+	{
+		PlayerPrefs.SetString("0Nazwa", "Ania");
+		PlayerPrefs.SetInt("0Mapa", mapa);
+		PlayerPrefs.SetInt("0Punkty", punkty);
+		PlayerPrefs.SetInt("0Posilek", posilek);
+		PlayerPrefs.SetInt("0Tekstura", 23);
+		for (int i = 0; i < 6; i++) PlayerPrefs.SetFloat("0Segment" + i, 1 + i * 0.1f);
+		for (int i = 0; i < 3; i++) { PlayerPrefs.SetInt("0Kolor0" + i, 100 + i); PlayerPrefs.SetInt("0Kolor1" + i, 10 + i); }
+		var tekstura = new Texture2D(512, 256);
+		var piksele = tekstura.GetPixels32();
+		piksele[0] = new Color32(1, 2, 3, 255);
+		tekstura.SetPixels32(piksele);
+		File.WriteAllBytes(Path.Combine(folder, "Tekstura0.png"), tekstura.EncodeToPNG());
+	}
+
+	protected void Czesc(int i, int id, float x, float y, int bezLustra = 0, int rozmiar = 0)
+	{
+		PlayerPrefs.SetInt("0Id" + i, id);
+		PlayerPrefs.SetFloat("0PX" + i, x);
+		PlayerPrefs.SetFloat("0PY" + i, y);
+		PlayerPrefs.SetFloat("0Obrot" + i, 0);
+		PlayerPrefs.SetInt("0X" + i, bezLustra);
+		PlayerPrefs.SetInt("0Rozmiar" + i, rozmiar);
+	}
+
+	protected void Edytor()
+	{
+		Start();
+		Gram("click Graj", "click Profil1");
+		Assert.Equal(2, Gra.scena);
+	}
+}
