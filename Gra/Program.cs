@@ -22,6 +22,7 @@ public static class Gra
 		Silnik.sceny[0] = Scena0.Buduj;
 		Silnik.sceny[1] = Scena1.Buduj;
 		Silnik.sceny[2] = Scena2.Buduj;
+		Silnik.sceny[3] = Scena3.Buduj;
 		Silnik.ZaladowanoScene = s => { scena = s; wczytano = true; Console.WriteLine("Scena " + s); };
 		Silnik.Uruchom(0);
 		Silnik.Klatka();
@@ -105,6 +106,9 @@ public static class Gra
 				Console.WriteLine($"Część {i}: {(edytor.listaObiekt[i] ? edytor.listaObiekt[i] : edytor.listaObiekt2[i]).name}" + string.Concat(new[] { edytor.listaObiekt[i], edytor.listaObiekt2[i] }.Where(c => c).Select(c => " " + Pozycja(c))) + " rozmiar " + edytor.listaRozmiar[i]);
 			Console.WriteLine("Oko: " + edytor.okoMaterial.color);
 		}
+		var panel = Komponent<Panel>();
+		if (panel && panel.gracz)
+			Console.WriteLine($"Poziom {panel.mapaId + 1}: gracz {Pozycja(panel.gracz.gracz)}, zdrowie {panel.gracz.zdrowieTekst.text}, DNA {panel.gracz.dnaTekst.text}, stworzenia {panel.iloscStworzen}, glony {panel.iloscGlony}");
 		var audio = GameObject.FindGameObjectWithTag("Audio");
 		var zrodlo = audio ? audio.GetComponent<AudioSource>() : null;
 		Console.WriteLine("Muzyka: " + (zrodlo && zrodlo.isPlaying ? zrodlo.clip.name : "cisza"));

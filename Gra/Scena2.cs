@@ -52,7 +52,7 @@ public static class Scena2
 
 		e.ulepszenia = new GameObject[14];
 		for (int i = 0; i < 14; i++) { e.ulepszenia[i] = Czesc(i); Silnik.Zasob(e.ulepszenia[i]); }
-		e.cenaUlepszenia = new[] { 3, 3, 2, 2, 4, 4, 5, 5, 3, 3, 5, 5, 5, 5 };
+		e.cenaUlepszenia = new[] { 0, 0, 2, 2, 4, 4, 5, 5, 3, 3, 5, 5, 5, 5 };
 		e.nazwaUlepszenia = new[] { "Tail", "Fin", "Turbo", "Poison", "Camouflage", "Electric" };
 
 		// Okno ulepszeń: kategorie po lewej

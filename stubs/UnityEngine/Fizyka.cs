@@ -176,14 +176,15 @@ namespace UnityEngine
 					r.transform.position += (Vector3)(r.velocity * dt);
 					if (r.angularVelocity != 0) r.transform.rotation = Quaternion.AngleAxis(r.angularVelocity * dt, Vector3.forward) * r.transform.rotation;
 				}
-			var lista = Aktywne(~0).Select(c => (c, cialo: c.attachedRigidbody)).ToList();
+			var lista = Aktywne(~0).Select(c => (c, cialo: c.attachedRigidbody, srodek: c.Srodek, promien: c.Promien)).ToArray();
 			var teraz = new HashSet<(Collider2D, Collider2D)>();
-			for (int i = 0; i < lista.Count; i++)
-				for (int j = i + 1; j < lista.Count; j++)
+			for (int i = 0; i < lista.Length; i++)
+				for (int j = i + 1; j < lista.Length; j++)
 				{
-					var (a, ra) = lista[i]; var (b, rb) = lista[j];
-					if (ra == null && rb == null || ra == rb) continue;
-					if (Fizyka.Nachodzi(a, b)) teraz.Add((a, b));
+					var (a, ra, sa, pa) = lista[i]; var (b, rb, sb, pb) = lista[j];
+					if (ra is null && rb is null || ReferenceEquals(ra, rb)) continue;
+					float dx = sa.x - sb.x, dy = sa.y - sb.y, r = pa + pb;
+					if (dx * dx + dy * dy <= r * r && Fizyka.Nachodzi(a, b)) teraz.Add((a, b));
 				}
 			var stare = styki;
 			styki = teraz;

@@ -112,7 +112,9 @@ namespace UnityEngine
 		public float orthographicSize = 5;
 		public float aspect = 16f / 9;
 
-		public static Camera main => Silnik.Wszystkie().Where(o => o.tag == "MainCamera" && o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c);
+		internal static readonly List<Camera> kamery = new List<Camera>();
+		public Camera() { kamery.Add(this); }
+		public static Camera main { get { kamery.RemoveAll(k => !k); return kamery.FirstOrDefault(k => k.tag == "MainCamera" && k.gameObject.activeInHierarchy && !k.gameObject.zasob); } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{

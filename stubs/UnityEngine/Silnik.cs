@@ -62,6 +62,7 @@ namespace UnityEngine
 			budowanie = true;
 			try { sceny[scena](); }
 			finally { budowanie = false; }
+			foreach (var c in komponenty.ToList()) if (!c.obudzony) Uzupelnij(c);
 			foreach (var o in korzenie.ToList()) if (o.activeInHierarchy) ObudzDrzewo(o);
 			ZaladowanoScene?.Invoke(scena);
 		}
@@ -240,8 +241,9 @@ namespace UnityEngine
 			Time.deltaTime = DlugoscKlatki * Time.timeScale;
 			Time.time += Time.deltaTime;
 
-			foreach (var m in skrypty.ToList())
-				if (!m.rozpoczety && m.obudzony && m.enabled && Zywy(m))
+			// Starty aż do wyczerpania: skrypt włączony w Start innego zaczyna jeszcze przed Update
+			for (var czekajace = Czekajace(); czekajace.Count > 0; czekajace = Czekajace())
+				foreach (var m in czekajace)
 				{
 					m.rozpoczety = true;
 					var wynik = Wywolaj(m, "Start");
@@ -283,6 +285,8 @@ namespace UnityEngine
 			Sprzatanie();
 			Input.KoniecKlatki();
 		}
+
+		static List<MonoBehaviour> Czekajace() => skrypty.Where(m => !m.rozpoczety && m.obudzony && m.enabled && Zywy(m)).ToList();
 
 		static void Wszystkim(string metoda)
 		{
@@ -340,14 +344,29 @@ namespace UnityEngine
 		}
 
 		// Pola serializowane: publiczne lub [SerializeField], bez [NonSerialized]
+		static IEnumerable<FieldInfo> Serializowane(Type typ) => Pola(typ, typeof(Component)).Where(f => !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField))));
+
 		static void KopiujPola(Component o, Component n, Dictionary<Object, Object> mapa)
 		{
-			foreach (var f in Pola(o.GetType(), typeof(Component)))
+			foreach (var f in Serializowane(o.GetType()))
 			{
-				if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
 				var v = KopiujWartosc(f.GetValue(o), mapa, out bool ok);
 				if (ok) f.SetValue(n, v);
 			}
+			Uzupelnij(n);
+		}
+
+		// Jak po wczytaniu przez Unity: puste tablice, listy i napisy zamiast null
+		static void Uzupelnij(Component c)
+		{
+			foreach (var f in Serializowane(c.GetType()))
+				if (f.GetValue(c) == null)
+				{
+					var t = f.FieldType;
+					if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+					else if (t == typeof(string)) f.SetValue(c, "");
+					else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+				}
 		}
 
 		static object KopiujWartosc(object v, Dictionary<Object, Object> mapa, out bool ok)
