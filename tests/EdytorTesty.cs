@@ -159,4 +159,24 @@ public class EdytorTesty : SesjaProfilu
 		Assert.True(Obiekt("Wyglad"));
 		Assert.Equal((Color)new Color32(10, 11, 12, 255), E.koloryObraz[1].color);
 	}
+
+	[Fact]
+	public void KoniecZapisujeIOtwieraPoziom()
+	{
+		Profil(5, 10);
+		Czesc(0, 3, 3.32f, 0.5f);
+		Czesc(1, 2, 4.5f, 1f, 1);
+		Czesc(2, 4, 3.4f, -1f);
+		PlayerPrefs.SetInt("0Ulepszenie0", 1);
+		Edytor();
+		Gram("mouse 3.4 -1 down", "wait 1", "mouse -3 0 hold", "mouse -3 0 up");
+		Gram("click Wyglad", "click 3", "click Czesci", "mouse 7.5 -4.2 down");
+		Assert.Equal(3, Gra.scena);
+		Assert.Equal(14, PlayerPrefs.GetInt("0Punkty"));
+		Assert.False(PlayerPrefs.HasKey("0Id2") || PlayerPrefs.HasKey("0PX2") || PlayerPrefs.HasKey("0Rozmiar2"));
+		Assert.Equal((3, 0), (PlayerPrefs.GetInt("0Id0"), PlayerPrefs.GetInt("0X0")));
+		Assert.Equal((2, 1), (PlayerPrefs.GetInt("0Id1"), PlayerPrefs.GetInt("0X1")));
+		Assert.Equal(3.32f, PlayerPrefs.GetFloat("0PX0"), 3);
+		Assert.Equal((3, 1, 100), (PlayerPrefs.GetInt("0Tekstura"), PlayerPrefs.GetInt("0Ulepszenie0"), PlayerPrefs.GetInt("0Kolor00")));
+	}
 }

@@ -34,6 +34,7 @@ public abstract class Sesja : IDisposable
 	protected static GameObject Obiekt(string nazwa) => Silnik.Wszystkie().FirstOrDefault(o => o.name == nazwa && o.activeInHierarchy);
 	protected static string Napis(string nazwa) => Obiekt(nazwa).GetComponentInChildren<Text>().text;
 	protected static T Skrypt<T>() where T : Component => Gra.Komponent<T>();
+	protected static Transform[] Dzieci(Transform t) => Enumerable.Range(0, t.childCount).Select(t.GetChild).ToArray();
 
 	protected string Ekran()
 	{
@@ -75,7 +76,30 @@ public abstract class SesjaProfilu : Sesja
 	protected void Edytor()
 	{
 		Start();
-		Gram("click Graj", "click Profil1");
+		Gram("click Graj", "click Profil1", "wait 0.1");
 		Assert.Equal(2, Gra.scena);
+	}
+}
+
+// Poziom osiągnięty z "Koniec" edytora, z pyskiem mięsożercy na czubku stwora
+public abstract class SesjaPoziomu : SesjaProfilu
+{
+	protected static Panel P => Skrypt<Panel>();
+	protected static Gracz G => Skrypt<Gracz>();
+
+	protected void Poziom(int mapa, int punkty = 0)
+	{
+		Profil(mapa, punkty);
+		if (!PlayerPrefs.HasKey("0Id0")) Czesc(0, 0, 4.5f, 2.9f, 1);
+		Edytor();
+		Gram("mouse 7.5 -4.2 down", "mouse 7.5 -4.2 up");
+		Assert.Equal(3, Gra.scena);
+	}
+
+	protected static Transform Nowy(GameObject prefab, Vector2 pozycja)
+	{
+		var o = UnityEngine.Object.Instantiate(prefab, pozycja, Quaternion.identity);
+		o.GetComponent<Statyczne>().panel = P;
+		return o.transform;
 	}
 }

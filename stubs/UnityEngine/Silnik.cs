@@ -262,17 +262,18 @@ namespace UnityEngine
 			Wznow(p => p.czekanie == null ? p.faza < klatka : p.czekanie is WaitForSeconds ? Time.time >= p.czas : p.czekanie is Coroutine k && k.koniec);
 			foreach (var c in krokowe.ToList()) if (Zywy(c)) c.Krok(Time.deltaTime);
 			Wszystkim("LateUpdate");
+			// Jak w Unity: zniszczenie po pętli Update, przed końcem klatki
+			foreach (var z in doZniszczenia.Where(z => Time.time >= z.czas).ToList())
+			{
+				doZniszczenia.Remove(z);
+				ZniszczTeraz(z.obiekt);
+			}
 			Wznow(p => p.czekanie is WaitForEndOfFrame && p.faza < faza);
 
 			foreach (var o in opoznione.Where(o => Time.time >= o.czas).ToList())
 			{
 				opoznione.Remove(o);
 				if (o.kto) Wywolaj(o.kto, o.metoda);
-			}
-			foreach (var z in doZniszczenia.Where(z => Time.time >= z.czas).ToList())
-			{
-				doZniszczenia.Remove(z);
-				ZniszczTeraz(z.obiekt);
 			}
 			if (scenaDoZaladowania >= 0)
 			{
