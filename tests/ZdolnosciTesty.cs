@@ -1,0 +1,95 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Scena 3: zdolności gracza z klawiszy i przycisków
+public class ZdolnosciTesty : SesjaPoziomu
+{
+	void PoziomZeZdolnoscia(int ewolucja, int poziom, int czesc = -1)
+	{
+		Profil(1, 0);
+		Czesc(0, 0, 4.5f, 2.9f, 1);
+		if (czesc >= 0) Czesc(1, czesc, 3.4f, 0.5f);
+		PlayerPrefs.SetInt("0Ulepszenie" + ewolucja, poziom);
+		Edytor();
+		Gram("mouse 7.5 -4.2 down", "mouse 7.5 -4.2 up");
+	}
+
+	Dane Stwor(int id, Vector3 przesuniecie)
+	{
+		P.NowaJednostka(id);
+		var stwor = P.stworzenia.Last();
+		stwor.position = G.gracz.position + przesuniecie;
+		return stwor.GetComponent<Dane>();
+	}
+
+	[Fact]
+	public void TurboPrzyspieszaIWracaPoOdnowieniu()
+	{
+		PoziomZeZdolnoscia(2, 1, 10);
+		var turbo = G.dane.ulepszeniaObiekt[0].GetComponent<Animation>();
+		Gram("key Q");
+		Assert.False(G.ikonyUlepszen[0].enabled);
+		Assert.True(turbo["Active"].enabled);
+		Gram("wait 1.3");
+		Assert.InRange(G.dane.speed, 12, 13);
+		Gram("wait 15.1");
+		Assert.True(G.ikonyUlepszen[0].enabled);
+		var k = Camera.main.transform.position;
+		Gram($"mouse {k.x + 7} {k.y - 3.5} down", $"mouse {k.x + 7} {k.y - 3.5} up", "wait 1.3");
+		Assert.False(G.ikonyUlepszen[0].enabled);
+		Assert.InRange(G.dane.speed, 12, 13);
+	}
+
+	[Fact]
+	public void TruciznaRaniCzasteczkami()
+	{
+		PoziomZeZdolnoscia(3, 1, 11);
+		var zrodlo = G.dane.ulepszeniaObiekt[4];
+		var ofiara = Stwor(1, new Vector3(0, -12));
+		Gram("wait 0.1", "key Alpha2");
+		ofiara.porazony = true;
+		ofiara.transform.position = zrodlo.position + zrodlo.up * 1.5f;
+		Gram("wait 2");
+		Assert.InRange(ofiara.zdrowie, 1, ofiara.maksymalneZdrowie - 1);
+		Assert.False(G.ikonyUlepszen[1].enabled);
+		Gram("wait 35");
+		Assert.True(G.ikonyUlepszen[1].enabled);
+	}
+
+	[Fact]
+	public void KamuflazUkrywaPrzedLowcami()
+	{
+		PoziomZeZdolnoscia(4, 1);
+		var cialo = G.gracz.GetChild(0).GetChild(1).GetComponent<Renderer>();
+		Gram("key E");
+		Assert.Equal("Kamuflaz", cialo.material.name);
+		Stwor(3, new Vector3(4, 0));
+		Gram("wait 0.3");
+		Assert.DoesNotContain(G.gracz, P.wrogowie);
+		Gram("wait 8");
+		Assert.Equal("Gracz", cialo.material.name);
+		Assert.False(G.ikonyUlepszen[2].enabled);
+	}
+
+	[Fact]
+	public void PorazenieWZasieguPoziomu()
+	{
+		// pierścień rośnie 10 na sekundę do 6 albo 9, razi w 0.7 zasięgu
+		foreach (var (poziom, daleko, czas) in new[] { (1, false, 0.55f), (2, true, 0.85f) })
+		{
+			PoziomZeZdolnoscia(5, poziom);
+			Gram("key R", "wait " + czas);
+			var blisko = Stwor(1, new Vector3(3, 0));
+			var dalej = Stwor(1, new Vector3(-5.5f, 0));
+			Gram("wait 0.2");
+			Assert.True(blisko.porazony);
+			Assert.Equal(daleko, dalej.porazony);
+			Assert.False(G.dane.porazony);
+			Assert.Contains(Silnik.Wszystkie(), o => o.name == "DzwiekElektrycznosc(Clone)");
+			Gram("wait 4");
+			Assert.False(blisko.porazony);
+			Assert.False(G.ikonyUlepszen[3].enabled);
+		}
+	}
+}
