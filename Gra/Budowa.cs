@@ -12,6 +12,16 @@ public static class Budowa
 		return o;
 	}
 
+	// Kamera główna w z -10, jak w każdej scenie
+	public static GameObject Kamera()
+	{
+		var kamera = Obiekt("Main Camera");
+		kamera.tag = "MainCamera";
+		kamera.transform.position = new Vector3(0, 0, -10);
+		kamera.AddComponent<Camera>();
+		return kamera;
+	}
+
 	public static Text Tekst(string nazwa, Transform rodzic, string tekst, float x = 0, float y = 0)
 	{
 		var t = Obiekt(nazwa, rodzic, x, y, true).AddComponent<Text>();

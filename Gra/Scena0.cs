@@ -7,10 +7,7 @@ public static class Scena0
 {
 	public static void Buduj()
 	{
-		var kamera = Obiekt("Main Camera", null, 0, 0);
-		kamera.tag = "MainCamera";
-		kamera.transform.position = new Vector3(0, 0, -10);
-		kamera.AddComponent<Camera>();
+		Kamera();
 
 		var dzwiek = Obiekt("Audio");
 		dzwiek.tag = "Audio";

@@ -6,10 +6,7 @@ public static class Scena1
 {
 	public static void Buduj()
 	{
-		var kamera = Obiekt("Main Camera");
-		kamera.tag = "MainCamera";
-		kamera.transform.position = new Vector3(0, 0, -10);
-		kamera.AddComponent<Camera>();
+		Kamera();
 
 		var obiekt = Obiekt("Poczatek", null, 0, 0, true);
 		var poczatek = obiekt.AddComponent<Poczatek>();

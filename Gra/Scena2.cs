@@ -30,10 +30,7 @@ public static class Scena2
 
 	public static void Buduj()
 	{
-		var kamera = Obiekt("Main Camera");
-		kamera.tag = "MainCamera";
-		kamera.transform.position = new Vector3(0, 0, -10);
-		kamera.AddComponent<Camera>();
+		Kamera();
 
 		var obiekt = Obiekt("Edytor", null, 0, 0, true);
 		var e = obiekt.AddComponent<Edytor>();

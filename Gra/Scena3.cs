@@ -111,10 +111,7 @@ public static class Scena3
 
 	public static void Buduj()
 	{
-		var kamera = Obiekt("Main Camera");
-		kamera.tag = "MainCamera";
-		kamera.transform.position = new Vector3(0, 0, -10);
-		kamera.AddComponent<Camera>();
+		var kamera = Kamera();
 		var zasoby = kamera.AddComponent<Zasoby>();
 		var gracz = kamera.AddComponent<Gracz>();
 		var panel = kamera.AddComponent<Panel>();

@@ -123,22 +123,14 @@ public class PoziomTesty : SesjaPoziomu
 		Assert.DoesNotContain(glon, P.glony);
 	}
 
-	Transform Stwor(int id, Vector3 przesuniecie)
-	{
-		P.NowaJednostka(id);
-		var stwor = P.stworzenia.Last();
-		stwor.position = G.gracz.position + przesuniecie;
-		return stwor;
-	}
-
 	[Fact]
 	public void StworzeniaPolujaUciekajaIPasaSie()
 	{
 		Poziom(1);
 		var gracz = G.gracz;
-		var lowca = Stwor(3, new Vector3(4, 0));
-		var ofiara = Stwor(1, new Vector3(-4, 0));
-		var roslinozerca = Stwor(2, new Vector3(0, -10));
+		var lowca = Stwor(3, new Vector3(4, 0)).transform;
+		var ofiara = Stwor(1, new Vector3(-4, 0)).transform;
+		var roslinozerca = Stwor(2, new Vector3(0, -10)).transform;
 		var glon = Nowy(P.glonyObiekt[0], roslinozerca.position + new Vector3(2, 0));
 		P.glony.Add(glon);
 		Gram("wait 0.2");
@@ -177,7 +169,7 @@ public class PoziomTesty : SesjaPoziomu
 	public void ObrazeniaPaskiStekiIUgryzienieGracza()
 	{
 		Poziom(1);
-		var stwor = Stwor(1, new Vector3(0, -12)).GetComponent<Dane>();
+		var stwor = Stwor(1, new Vector3(0, -12));
 		Gram("wait 0.1");
 		stwor.Zaatakowano(stwor.maksymalneZdrowie / 2);
 		var pasek = stwor.pasek.GetChild(0).GetChild(0).GetComponent<Image>();
@@ -189,7 +181,7 @@ public class PoziomTesty : SesjaPoziomu
 		Gram("wait 0.1");
 		Assert.False(stwor);
 
-		var lowca = Stwor(3, new Vector3(0, -12)).GetComponent<Dane>();
+		var lowca = Stwor(3, new Vector3(0, -12));
 		lowca.Zezarcie(G.dane, G.gracz);
 		Assert.Equal("60%", G.zdrowieTekst.text);
 		lowca.Zezarcie(G.dane, G.gracz);

@@ -7,14 +7,6 @@ public class PrzeszkodyTesty : SesjaPoziomu
 {
 	static GameObject[] Klony(string nazwa) => Silnik.Wszystkie().Where(o => o.name == nazwa + "(Clone)").ToArray();
 
-	Dane Stwor(int id, Vector3 przesuniecie)
-	{
-		P.NowaJednostka(id);
-		var stwor = P.stworzenia.Last();
-		stwor.position = G.gracz.position + przesuniecie;
-		return stwor.GetComponent<Dane>();
-	}
-
 	void PoziomZKolcem(int mapa)
 	{
 		Profil(mapa, 0);

@@ -96,6 +96,15 @@ public abstract class SesjaPoziomu : SesjaProfilu
 		Assert.Equal(3, Gra.scena);
 	}
 
+	// Stworzenie z panelu przesunięte względem gracza
+	protected static Dane Stwor(int id, Vector3 przesuniecie)
+	{
+		P.NowaJednostka(id);
+		var stwor = P.stworzenia.Last();
+		stwor.position = G.gracz.position + przesuniecie;
+		return stwor.GetComponent<Dane>();
+	}
+
 	protected static Transform Nowy(GameObject prefab, Vector2 pozycja)
 	{
 		var o = UnityEngine.Object.Instantiate(prefab, pozycja, Quaternion.identity);

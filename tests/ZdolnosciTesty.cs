@@ -15,14 +15,6 @@ public class ZdolnosciTesty : SesjaPoziomu
 		Gram("mouse 7.5 -4.2 down", "mouse 7.5 -4.2 up");
 	}
 
-	Dane Stwor(int id, Vector3 przesuniecie)
-	{
-		P.NowaJednostka(id);
-		var stwor = P.stworzenia.Last();
-		stwor.position = G.gracz.position + przesuniecie;
-		return stwor.GetComponent<Dane>();
-	}
-
 	[Fact]
 	public void TurboPrzyspieszaIWracaPoOdnowieniu()
 	{
