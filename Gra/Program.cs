@@ -61,7 +61,6 @@ public static class Gra
 			case "key":
 				var klawisz = Enum.Parse<KeyCode>(s[1]);
 				Input.wcisniete.Add(klawisz);
-				Input.trzymane.Add(klawisz);
 				break;
 			case "axis": Input.osie[s[1]] = Liczba(s[2]); break;
 			case "mouse":

@@ -97,7 +97,7 @@ public class PoziomTesty : SesjaPoziomu
 		Gram("axis Vertical 1", "wait 1");
 		var p = G.gracz.position;
 		Assert.Equal(new Vector3(p.x, p.y, -10), Camera.main.transform.position);
-		Assert.Equal(new Vector2(p.x * 0.025f, p.y * 0.05f), G.tloMaterial.GetTextureOffset("_MainTex"));
+		Assert.Equal(new Vector2(p.x * 0.025f, p.y * 0.05f), G.tloMaterial.przesuniecia["_MainTex"]);
 	}
 
 	[Fact]

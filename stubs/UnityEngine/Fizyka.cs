@@ -159,7 +159,6 @@ namespace UnityEngine
 			return wynik;
 		}
 
-		public static Collider2D[] OverlapCircleAll(Vector2 punkt, float promien) => OverlapCircleAll(punkt, promien, ~0);
 		public static Collider2D[] OverlapCircleAll(Vector2 punkt, float promien, int maska) =>
 			Aktywne(maska).Where(c => c is CircleCollider2D k ? Vector2.Distance(punkt, k.Srodek) <= promien + k.PromienSwiata : Fizyka.KoloProstokat(punkt, promien, c.Srodek, ((BoxCollider2D)c).Polowa, ((BoxCollider2D)c).Kat)).ToArray();
 

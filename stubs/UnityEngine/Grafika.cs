@@ -15,12 +15,10 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Shader shader;
 		internal readonly Dictionary<string, Vector2> przesuniecia = new Dictionary<string, Vector2>();
-		public Material(Shader s) { shader = s; name = s?.name; }
-		public Material(Material m) { name = m.name; color = m.color; mainTexture = m.mainTexture; shader = m.shader; foreach (var p in m.przesuniecia) przesuniecia[p.Key] = p.Value; }
+		public Material(Shader s) { name = s?.name; }
+		public Material(Material m) { name = m.name; color = m.color; mainTexture = m.mainTexture; foreach (var p in m.przesuniecia) przesuniecia[p.Key] = p.Value; }
 		public void SetTextureOffset(string nazwa, Vector2 v) => przesuniecia[nazwa] = v;
-		public Vector2 GetTextureOffset(string nazwa) => przesuniecia.TryGetValue(nazwa, out var v) ? v : Vector2.zero;
 	}
 
 	public class Renderer : Component
@@ -108,7 +106,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float aspect = 16f / 9;
 

@@ -123,7 +123,6 @@ namespace UnityEngine
 			}
 			return default;
 		}
-		public void SendMessage(string metoda, object argument) => gameObject.SendMessage(metoda, argument);
 
 		internal bool obudzony;
 
@@ -224,7 +223,6 @@ namespace UnityEngine
 			var l = Quaternion.Inverse(obrot) * (p - pozycja);
 			return new Vector3(Dziel(l.x, skala.x), Dziel(l.y, skala.y), Dziel(l.z, skala.z));
 		}
-		public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 		public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
 
 		public Vector3 position

@@ -8,9 +8,9 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape, Q, E, R, Alpha2, Space, Return }
+	public enum KeyCode { Escape, Q, E, R, Alpha2 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum RuntimePlatform { WindowsEditor, WindowsPlayer, Android }
+	public enum RuntimePlatform { WindowsEditor, WindowsPlayer }
 
 	public struct Touch
 	{
@@ -20,14 +20,13 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> wcisniete = new HashSet<KeyCode>(), trzymane = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> wcisniete = new HashSet<KeyCode>();
 		internal static readonly Dictionary<string, float> osie = new Dictionary<string, float>();
 		internal static readonly List<Touch> dotyki = new List<Touch>();
 		internal static bool myszWcisnieta, myszTrzymana, myszPuszczona;
 
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetKeyDown(KeyCode k) => wcisniete.Contains(k);
-		public static bool GetKey(KeyCode k) => trzymane.Contains(k);
 		public static float GetAxis(string nazwa) => osie.TryGetValue(nazwa, out var v) ? v : 0;
 		public static bool GetMouseButtonDown(int i) => i == 0 && myszWcisnieta;
 		public static bool GetMouseButton(int i) => i == 0 && myszTrzymana;
@@ -38,7 +37,6 @@ namespace UnityEngine
 		// Zdarzenia jednej klatki gasną po niej
 		internal static void KoniecKlatki()
 		{
-			foreach (var k in wcisniete) trzymane.Remove(k);
 			wcisniete.Clear();
 			myszWcisnieta = myszPuszczona = false;
 			dotyki.Clear();
