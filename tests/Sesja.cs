@@ -25,6 +25,8 @@ public abstract class Sesja : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(stare);
+		Environment.CurrentDirectory = Path.GetTempPath();
+		Directory.Delete(folder, true);
 		Assert.Empty(Silnik.Bledy);
 	}
 
