@@ -23,7 +23,7 @@ namespace UnityEngine
 	internal static class Silnik
 	{
 		public const float DlugoscKlatki = 1 / 60f, KrokFizyki = 0.02f;
-		internal static readonly List<GameObject> korzenie = new List<GameObject>();
+		internal static readonly List<GameObject> korzenie = new List<GameObject>(), zasoby = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> skrypty = new List<MonoBehaviour>();
 		internal static readonly List<Component> komponenty = new List<Component>();
 		static readonly List<Component> krokowe = new List<Component>();
@@ -43,8 +43,8 @@ namespace UnityEngine
 		// Czyści cały stan, jak nowe uruchomienie programu
 		public static void Reset()
 		{
-			foreach (var o in korzenie.ToList()) ZniszczTeraz(o);
-			korzenie.Clear(); skrypty.Clear(); komponenty.Clear(); krokowe.Clear(); procedury.Clear(); opoznione.Clear(); doZniszczenia.Clear();
+			foreach (var o in korzenie.Concat(zasoby).ToList()) ZniszczTeraz(o);
+			korzenie.Clear(); zasoby.Clear(); skrypty.Clear(); komponenty.Clear(); krokowe.Clear(); procedury.Clear(); opoznione.Clear(); doZniszczenia.Clear();
 			Physics2D.Reset();
 			Input.Reset();
 			Bledy.Clear();
@@ -94,6 +94,7 @@ namespace UnityEngine
 		public static void Zasob(GameObject o)
 		{
 			korzenie.Remove(o);
+			zasoby.Add(o);
 			foreach (var d in Drzewo(o.transform)) d.zasob = true;
 		}
 		static bool Zywy(Component c) => !c.zniszczony && !c.gameObject.zasob && c.gameObject.activeInHierarchy;
@@ -279,7 +280,8 @@ namespace UnityEngine
 			{
 				int s = scenaDoZaladowania;
 				scenaDoZaladowania = -1;
-				foreach (var o in korzenie.ToList()) if (!o.trwaly) ZniszczTeraz(o);
+				foreach (var o in korzenie.Where(o => !o.trwaly).Concat(zasoby).ToList()) ZniszczTeraz(o);
+				zasoby.Clear();
 				doZniszczenia.RemoveAll(z => !z.obiekt);
 				Buduj(s);
 			}
