@@ -89,9 +89,9 @@ namespace UnityEngine
 			return true;
 		}
 
+		// Dokładny test kształtów; wstępny test okręgów robi Physics2D.Krok
 		public static bool Nachodzi(Collider2D a, Collider2D b)
 		{
-			if (Vector2.Distance(a.Srodek, b.Srodek) > a.Promien + b.Promien) return false;
 			if (a is CircleCollider2D ka && b is CircleCollider2D kb) return true;
 			if (a is CircleCollider2D k1 && b is BoxCollider2D p1) return KoloProstokat(k1.Srodek, k1.PromienSwiata, p1.Srodek, p1.Polowa, p1.Kat);
 			if (a is BoxCollider2D p2 && b is CircleCollider2D k2) return KoloProstokat(k2.Srodek, k2.PromienSwiata, p2.Srodek, p2.Polowa, p2.Kat);
