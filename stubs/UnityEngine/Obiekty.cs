@@ -148,11 +148,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator procedura) => Silnik.NowaProcedura(this, procedura);
 		public Coroutine StartCoroutine(string metoda) => StartCoroutine(metoda, null);
-		public Coroutine StartCoroutine(string metoda, object argument)
-		{
-			var m = Silnik.Metoda(GetType(), metoda);
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { argument }));
-		}
+		public Coroutine StartCoroutine(string metoda, object argument) => StartCoroutine((IEnumerator)Silnik.Wywolaj(this, metoda, argument));
 		public void Invoke(string metoda, float czas) => Silnik.Opoznij(this, metoda, czas);
 	}
 

@@ -30,7 +30,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> procedury = new List<Coroutine>();
 		static readonly List<(MonoBehaviour kto, string metoda, float czas)> opoznione = new List<(MonoBehaviour, string, float)>();
 		static readonly List<(Object obiekt, float czas)> doZniszczenia = new List<(Object, float)>();
-		static readonly Dictionary<(Type, string), MethodInfo> metody = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string), (MethodInfo metoda, bool zArgumentem)> metody = new Dictionary<(Type, string), (MethodInfo, bool)>();
 		internal static readonly Dictionary<int, Action> sceny = new Dictionary<int, Action>();
 		public static readonly List<string> Bledy = new List<string>();
 		public static Action<int> ZaladowanoScene;
@@ -138,19 +138,21 @@ namespace UnityEngine
 				}
 		}
 
-		public static MethodInfo Metoda(Type typ, string nazwa)
+		// Metoda skryptu po nazwie, z klas bazowych też; zapamiętana z liczbą argumentów
+		static (MethodInfo metoda, bool zArgumentem) Metoda(Type typ, string nazwa)
 		{
-			if (metody.TryGetValue((typ, nazwa), out var m)) return m;
+			if (metody.TryGetValue((typ, nazwa), out var wynik)) return wynik;
+			MethodInfo m = null;
 			for (var t = typ; t != null && m == null; t = t.BaseType)
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == nazwa);
-			return metody[(typ, nazwa)] = m;
+			return metody[(typ, nazwa)] = (m, m != null && m.GetParameters().Length > 0);
 		}
 
-		static object Wywolaj(MonoBehaviour m, string nazwa, object argument = null)
+		internal static object Wywolaj(MonoBehaviour m, string nazwa, object argument = null)
 		{
-			var metoda = Metoda(m.GetType(), nazwa);
+			var (metoda, zArgumentem) = Metoda(m.GetType(), nazwa);
 			if (metoda == null) return null;
-			try { return metoda.Invoke(m, metoda.GetParameters().Length == 0 ? null : new[] { argument }); }
+			try { return metoda.Invoke(m, zArgumentem ? new[] { argument } : null); }
 			catch (Exception e) { Blad(e); return null; }
 		}
 
