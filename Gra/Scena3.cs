@@ -15,12 +15,12 @@ public static class Scena3
 		return a;
 	}
 
-	static T Kolo<T>(GameObject o, float promien, bool wyzwalacz) where T : Collider2D
+	static CircleCollider2D Kolo(GameObject o, float promien, bool wyzwalacz)
 	{
 		var k = o.AddComponent<CircleCollider2D>();
 		k.radius = promien;
 		k.isTrigger = wyzwalacz;
-		return k as T;
+		return k;
 	}
 
 	static Szczeka Szczeka(GameObject o, bool zAnimacja)
@@ -28,7 +28,7 @@ public static class Scena3
 		var s = o.AddComponent<Szczeka>();
 		s.maska = 1 << WarstwaCialo | 1 << WarstwaJedzenie;
 		if (zAnimacja) s.anime = Animacja(o, "Active", "Passive");
-		Kolo<CircleCollider2D>(o, 1.5f, true);
+		Kolo(o, 1.5f, true);
 		return s;
 	}
 
@@ -40,7 +40,7 @@ public static class Scena3
 		o.AddComponent<Rigidbody2D>();
 		var dane = o.AddComponent<Dane>();
 		dane.glonojad = typ % 3 == 0;
-		Kolo<CircleCollider2D>(o, 1.2f, false);
+		Kolo(o, 1.2f, false);
 		var model = Obiekt("Model", o.transform);
 		Animacja(model, "Active", "Passive");
 		var segmenty = Obiekt("Segmenty", model.transform);
@@ -49,11 +49,11 @@ public static class Scena3
 		Obiekt("Oko", model.transform, 0, 0.8f).AddComponent<Renderer>().sharedMaterials = new[] { Material("Bialko"), Material("Oko" + typ) };
 		Szczeka(Obiekt("Szczeka", o.transform, 0, 1.4f), !dane.glonojad);
 		if (System.Array.IndexOf(typyAI, typ) >= 0) { dane.enabled = false; o.AddComponent<AI>(); }
-		if (typ == 4 || typ == 10) Kolo<CircleCollider2D>(Obiekt("Kolec", o.transform, 0, -1.4f), 0.8f, true).gameObject.AddComponent<Kolec>().obrazenia = 3;
+		if (typ == 4 || typ == 10) Kolo(Obiekt("Kolec", o.transform, 0, -1.4f), 0.8f, true).gameObject.AddComponent<Kolec>().obrazenia = 3;
 		if (typ == 14)
 		{
 			var plujka = Obiekt("Plujka", o.transform, 0, -1.2f).AddComponent<Plujka>();
-			Kolo<CircleCollider2D>(plujka.gameObject, 12, true);
+			Kolo(plujka.gameObject, 12, true);
 			plujka.daneGlobalna = dane;
 			plujka.anime = Animacja(plujka.gameObject, "Enable", "Disable");
 		}
@@ -61,7 +61,7 @@ public static class Scena3
 		{
 			var kolce = Obiekt("Kolczatka", o.transform, 0, -1.4f);
 			kolce.AddComponent<Kolczatka>().fizyka = kolce.AddComponent<Rigidbody2D>();
-			Kolo<CircleCollider2D>(kolce, 0.8f, true).gameObject.AddComponent<Kolec>().obrazenia = 4;
+			Kolo(kolce, 0.8f, true).gameObject.AddComponent<Kolec>().obrazenia = 4;
 		}
 		if (typ == 17) { dane.nieruchoma = true; o.AddComponent<Statyczne>(); }
 		Silnik.Zasob(o);
@@ -77,7 +77,7 @@ public static class Scena3
 		if (id == 8 || id == 9) Animacja(wyglad, "Active", "Passive");
 		if (id == 10 || id == 11 || id == 13) Animacja(wyglad, "Active", "Enable", "Disable");
 		if (id < 2) Szczeka(o, id == 0);
-		if (id >= 4 && id <= 7) Kolo<CircleCollider2D>(o, 0.8f, true).gameObject.AddComponent<Kolec>().obrazenia = id - 2;
+		if (id >= 4 && id <= 7) Kolo(o, 0.8f, true).gameObject.AddComponent<Kolec>().obrazenia = id - 2;
 		Silnik.Zasob(o);
 		return o;
 	}
@@ -86,7 +86,7 @@ public static class Scena3
 	{
 		var o = Obiekt(nazwa, rodzic);
 		o.layer = WarstwaJedzenie;
-		Kolo<CircleCollider2D>(o, 0.3f, false);
+		Kolo(o, 0.3f, false);
 		o.AddComponent<Renderer>().material = Material(nazwa);
 		return o;
 	}
@@ -145,13 +145,13 @@ public static class Scena3
 
 		var banka = Przeszkoda("Banka");
 		banka.AddComponent<Banka>();
-		Kolo<CircleCollider2D>(banka, 0.5f, true);
+		Kolo(banka, 0.5f, true);
 		var lod = Przeszkoda("Lod");
 		lod.AddComponent<Lod>();
-		Kolo<CircleCollider2D>(lod, 0.4f, false);
+		Kolo(lod, 0.4f, false);
 		var gabka = Przeszkoda("Gabka");
 		gabka.AddComponent<Gabka>().anime = Animacja(gabka, "Passive");
-		Kolo<CircleCollider2D>(gabka, 0.8f, true);
+		Kolo(gabka, 0.8f, true);
 		zasoby.dodatkoweUtrudnienia = new[] { banka, lod, gabka };
 		foreach (var p in zasoby.dodatkoweUtrudnienia) Silnik.Zasob(p);
 
