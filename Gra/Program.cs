@@ -64,7 +64,9 @@ public static class Gra
 				break;
 			case "axis": Input.osie[s[1]] = Liczba(s[2]); break;
 			case "mouse":
-				Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(Liczba(s[1]), Liczba(s[2])));
+				// X Y liczone od środka widoku kamery
+				var kamera = Camera.main.transform.position;
+				Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(kamera.x + Liczba(s[1]), kamera.y + Liczba(s[2])));
 				Input.myszWcisnieta = s[3] == "down";
 				Input.myszPuszczona = s[3] == "up";
 				Input.myszTrzymana = s[3] != "up";

@@ -5,8 +5,7 @@ using static Budowa;
 // Scena 3: poziom; kamera z Zasoby, Gracz i Panel, prefaby stworzeń, części, glonów i przeszkód
 public static class Scena3
 {
-	public const int WarstwaCialo = 8, WarstwaJedzenie = 9, WarstwaPrzeszkody = 10;
-	static readonly int[] typyAI = { 0, 6, 13 };
+	public const int WarstwaCialo = 8, WarstwaJedzenie = 9, WarstwaPrzeszkody = 10, WarstwaGlony = 11;
 
 	static Animation Animacja(GameObject o, params string[] stany)
 	{
@@ -26,7 +25,8 @@ public static class Scena3
 	static Szczeka Szczeka(GameObject o, bool zAnimacja)
 	{
 		var s = o.AddComponent<Szczeka>();
-		s.maska = 1 << WarstwaCialo | 1 << WarstwaJedzenie;
+		// Szczęka mięsożercy bierze ciała i steki, pysk roślinożercy tylko glony
+		s.maska = zAnimacja ? 1 << WarstwaCialo | 1 << WarstwaJedzenie : 1 << WarstwaGlony;
 		if (zAnimacja) s.anime = Animacja(o, "Active", "Passive");
 		Kolo(o, 1.5f, true);
 		return s;
@@ -48,7 +48,7 @@ public static class Scena3
 		Obiekt("Cialo", model.transform).AddComponent<Renderer>().sharedMaterials = new[] { cialo, Material("Kolor") };
 		Obiekt("Oko", model.transform, 0, 0.8f).AddComponent<Renderer>().sharedMaterials = new[] { Material("Bialko"), Material("Oko" + typ) };
 		Szczeka(Obiekt("Szczeka", o.transform, 0, 1.4f), !dane.glonojad);
-		if (System.Array.IndexOf(typyAI, typ) >= 0) { dane.enabled = false; o.AddComponent<AI>(); }
+		if (typ == 0) { dane.enabled = false; o.AddComponent<AI>(); }
 		if (typ == 4 || typ == 10) Kolo(Obiekt("Kolec", o.transform, 0, -1.4f), 0.8f, true).gameObject.AddComponent<Kolec>().obrazenia = 3;
 		if (typ == 14)
 		{
@@ -85,17 +85,19 @@ public static class Scena3
 	static GameObject Jedzenie(string nazwa, Transform rodzic = null)
 	{
 		var o = Obiekt(nazwa, rodzic);
-		o.layer = WarstwaJedzenie;
+		o.layer = nazwa == "Glon" ? WarstwaGlony : WarstwaJedzenie;
 		Kolo(o, 0.3f, false);
 		o.AddComponent<Renderer>().material = Material(nazwa);
 		return o;
 	}
 
-	static GameObject Przeszkoda(string nazwa)
+	// Bańka i lód dryfują; gąbka stoi tam, gdzie powstała
+	static GameObject Przeszkoda(string nazwa, bool dryf = true)
 	{
 		var o = Obiekt(nazwa);
 		o.layer = WarstwaPrzeszkody;
-		o.AddComponent<Statyczne>().fizyka = o.AddComponent<Rigidbody2D>();
+		var statyczne = o.AddComponent<Statyczne>();
+		if (dryf) statyczne.fizyka = o.AddComponent<Rigidbody2D>();
 		o.AddComponent<Renderer>().material = Material(nazwa);
 		return o;
 	}
@@ -149,7 +151,7 @@ public static class Scena3
 		var lod = Przeszkoda("Lod");
 		lod.AddComponent<Lod>();
 		Kolo(lod, 0.4f, false);
-		var gabka = Przeszkoda("Gabka");
+		var gabka = Przeszkoda("Gabka", false);
 		gabka.AddComponent<Gabka>().anime = Animacja(gabka, "Passive");
 		Kolo(gabka, 0.8f, true);
 		zasoby.dodatkoweUtrudnienia = new[] { banka, lod, gabka };
@@ -176,7 +178,9 @@ public static class Scena3
 		Obraz("Baza", pad.transform);
 		gracz.pad = Obraz("Galka", pad.transform).transform;
 		pad.SetActive(false);
-		var przyciski = Obiekt("Przyciski", sterowanie, 7, -3.5f, true).transform;
+		// Obrót o 90°: kolejne przyciski idą w lewo, żeby promień kliknięcia z góry nie trafiał w sąsiada
+		var przyciski = Obiekt("Przyciski", sterowanie, 7.5f, -4, true).transform;
+		przyciski.localRotation = Quaternion.Euler(0, 0, 90);
 		var szablon = Obraz("Zdolnosc", przyciski).gameObject;
 		szablon.layer = Scena2.WarstwaUI;
 		szablon.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.2f);
@@ -231,8 +235,10 @@ public static class Scena3
 		Obiekt("Glony", glon.transform);
 		var kepa = Obiekt("Kepa");
 		kepa.AddComponent<Statyczne>().glon = true;
+		// Dziecko 0 kępy to łodyga, glony od 1 do 12 (tak liczą je Panel i Statyczne)
 		var glony = Obiekt("Glony", kepa.transform).transform;
-		for (int i = 0; i < 13; i++) Jedzenie("Glon", glony).transform.localPosition = new Vector3(i % 4 * 0.5f - 0.75f, i / 4 * 0.5f - 0.75f);
+		Obiekt("Lodyga", glony).AddComponent<Renderer>().material = Material("Lodyga");
+		for (int i = 1; i < 13; i++) Jedzenie("Glon", glony).transform.localPosition = new Vector3(i % 4 * 0.5f - 0.75f, i / 4 * 0.5f - 0.75f);
 		panel.glonyObiekt = new[] { glon, kepa };
 
 		var zamrozenie = Obiekt("Zamrozenie");

@@ -176,6 +176,7 @@ public class Dane : MonoBehaviour
 	
 	public virtual void Zezarcie(Dane dane, Transform other)
 	{
+		panel.DzwiekNieznaneId(this);
 		if (glonojad)
 		{
 			// An algae eater removes the eaten transform from the algae list whatever it ate, and

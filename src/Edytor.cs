@@ -236,7 +236,7 @@ public class Edytor : MonoBehaviour
 				rozmiarObiekt.SetActive(false); //wyłączenie pola do zmiany rozmiaru
 			else
 			{
-				int id = IdObiekt(edytowany[0]); //pobieranie id edytowanego obiektu
+				int id = IdObiekt(edytowany[0] ? edytowany[0] : edytowany[1]); //pobieranie id edytowanego obiektu [oryginał mógł zostać usunięty]
 				listaRozmiar[id]+=int.Parse(modelUI.name); //dodawania/odejmowanie rozmiaru [o 1]
 				// The step is clamped after adding, so clicking an arrow past the limit leaves the
 				// value at ±5 and changes nothing.

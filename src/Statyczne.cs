@@ -34,10 +34,9 @@ public class Statyczne : MonoBehaviour
 				panel.glony.Remove(dziecko.GetChild(i));
 				panel.iloscGlony-=1;
 			}
-			// With no parts, the plant itself is the counted entry.
-			if(i==1)
+			// With no parts, the plant itself is the counted entry, if listed (a cluster eaten bare is not).
+			if(i==1 && panel.glony.Remove(transform))
 			{
-				panel.glony.Remove(transform);
 				panel.iloscGlony-=1;
 			}
 

@@ -127,6 +127,13 @@ public class EdytorTesty : SesjaProfilu
 		Gram("mouse 3.3 -1.5 down", "wait 1", "mouse -3 0 hold", "mouse -3 0 up");
 		Assert.Equal(("15", "Lv. 0/2"), (Punkty, Poziom(3)));
 		Assert.Empty(E.listaObiekt);
+
+		// czułki na osi zostają w jednej kopii; strzałki zmieniają jej rozmiar
+		Gram("mouse -6 2.3 down", "mouse 4.6 3.2 hold", "mouse 4.6 3.2 up");
+		Gram("mouse 4.6 3 down", "mouse 4.6 3 up", "mouse -3.5 -3.5 down", "mouse -3.5 -3.5 up");
+		Assert.Equal("1", Napis("Rozmiar"));
+		Assert.Equal(1, E.listaRozmiar.Single());
+		Assert.Equal(1.65f, E.listaObiekt2[0].localScale.x, 3);
 	}
 
 	[Fact]

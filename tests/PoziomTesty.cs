@@ -71,10 +71,9 @@ public class PoziomTesty : SesjaPoziomu
 		Assert.InRange(gracz.eulerAngles.z, 200, 359);
 
 		var start = gracz.position;
-		Gram("mouse -3 0 down");
+		Gram("mouse -4 0 down");
 		Assert.True(G.pad.parent.gameObject.activeSelf);
-		var kamera = Camera.main.transform.position;
-		Gram($"mouse {kamera.x - 7} {kamera.y - 4} hold", "wait 3");
+		Gram("mouse -6 0 hold", "wait 3");
 		Assert.True(gracz.position.x < start.x - 1);
 		Gram("mouse 0 0 up");
 		Assert.False(G.pad.parent.gameObject.activeSelf);
@@ -112,15 +111,28 @@ public class PoziomTesty : SesjaPoziomu
 		var stwor = P.stworzenia.Last();
 		Assert.Equal(15, Vector2.Distance(stwor.position, G.gracz.position), 3);
 		stwor.position = G.gracz.position + new Vector3(40, 0);
+		// kępa zjedzona do łodygi nie jest już liczona
+		var kepa = Nowy(P.glonyObiekt[1], G.gracz.position + new Vector3(0, -12));
+		foreach (var g in Dzieci(kepa.GetChild(0)).Skip(1)) Object.Destroy(g.gameObject);
 		Gram("wait 0.3");
 		Assert.False(stwor);
 		Assert.DoesNotContain(stwor, P.stworzenia);
 		var glon = Nowy(P.glonyObiekt[0], G.gracz.position + new Vector3(0, -40));
 		P.glony.Add(glon);
 		P.iloscGlony++;
+		kepa.position = glon.position;
 		Gram("wait 0.3");
-		Assert.False(glon);
+		Assert.False(glon || kepa);
 		Assert.DoesNotContain(glon, P.glony);
+		Assert.Equal(P.glony.Count(g => g), P.iloscGlony);
+
+		// tylko typ 0 ma AI z rozmiarem 0; typ 6 w poziomie 11 dostaje rozmiar swojego miejsca
+		Poziom(10);
+		int miejsce = System.Array.FindIndex(P.organizmy, o => o.name == "Stworzenie6");
+		Assert.Equal(3, P.rozmiary[miejsce]);
+		var szostka = Stwor(miejsce, new Vector3(0, -12));
+		Gram("wait 0.1");
+		Assert.Equal((3, 1300), (szostka.rozmiar, szostka.maksymalneZdrowie));
 	}
 
 	[Fact]
@@ -147,22 +159,44 @@ public class PoziomTesty : SesjaPoziomu
 	[Fact]
 	public void JedzenieDajeDnaZdrowieIWzrost()
 	{
+		// szczęka mięsożercy bierze steki, nie glony
 		Poziom(1);
 		var dane = G.dane;
 		dane.zdrowie = 500;
 		var pysk = dane.transform.GetChild(1).GetChild(0);
 		var glon = Nowy(P.glonyObiekt[0], pysk.position + pysk.up * 0.2f);
+		P.glony.Add(glon);
+		P.iloscGlony++;
+		var stek = Nowy(P.stek, pysk.position + pysk.up * 0.2f);
 		Gram("wait 1");
-		Assert.False(glon);
-		Assert.Equal("5%", G.dnaTekst.text);
-		Assert.Equal("57%", G.zdrowieTekst.text);
+		Assert.False(stek);
+		Assert.True(glon);
+		Assert.Equal(P.glony.Count(g => g), P.iloscGlony);
+		Assert.Equal("3%", G.dnaTekst.text);
+		Assert.Equal("55%", G.zdrowieTekst.text);
 		Assert.True(G.gracz.localScale.x > 0.25f);
 		G.punktyDNA = 79;
-		var stek = Nowy(P.stek, pysk.position + pysk.up * 0.2f);
+		stek = Nowy(P.stek, pysk.position + pysk.up * 0.2f);
 		Gram("wait 1");
 		Assert.False(stek);
 		Assert.Equal(3, dane.rozmiar);
 		Assert.Equal(0.325f, G.gracz.localScale.x, 3);
+
+		// pysk roślinożercy bierze tylko glony i zdejmuje je z listy
+		Czesc(0, 1, 4.5f, 2.9f, 1);
+		Poziom(1);
+		pysk = G.dane.transform.GetChild(1).GetChild(0);
+		var maly = Stwor(1, pysk.position + pysk.up * 0.2f - G.gracz.position);
+		maly.rozmiar = 0;
+		glon = Nowy(P.glonyObiekt[0], pysk.position + pysk.up * 0.2f);
+		P.glony.Add(glon);
+		P.iloscGlony++;
+		Gram("wait 1");
+		Assert.False(glon);
+		Assert.True(maly);
+		Assert.DoesNotContain(glon, P.glony);
+		Assert.Equal(P.glony.Count(g => g), P.iloscGlony);
+		Assert.Equal("5%", G.dnaTekst.text);
 	}
 
 	[Fact]
@@ -254,6 +288,12 @@ public class PoziomTesty : SesjaPoziomu
 			banka.GetComponent<Banka>().Destrukcja();
 			var dzwiek = banka.GetComponentInChildren<AudioSource>();
 			Assert.Equal(wlaczony, dzwiek != null && dzwiek.isPlaying);
+
+			// posiłek gra przy jedzącym gryzienie mięsożercy
+			var pysk = G.dane.transform.GetChild(1).GetChild(0);
+			Nowy(P.stek, pysk.position + pysk.up * 0.2f);
+			Gram("wait 0.5");
+			Assert.Equal(wlaczony, G.gracz.GetComponentsInChildren<AudioSource>().Any(a => a.clip.name == "Gryzienie" && a.isPlaying));
 		}
 	}
 }

@@ -96,9 +96,12 @@ public class PrzeszkodyTesty : SesjaPoziomu
 		stwor.transform.position = gabka.position;
 		Gram("wait 0.1");
 		Assert.False(stwor);
-		G.gracz.position = gabka.position;
-		Gram("wait 0.1");
+
+		// gąbka stoi, więc wciąga gracza na siebie
+		G.gracz.position = srodek + new Vector3(2, 0);
+		Gram("wait 3");
 		Assert.Equal("60%", G.zdrowieTekst.text);
+		Assert.Equal(srodek, gabka.position);
 	}
 
 	[Fact]

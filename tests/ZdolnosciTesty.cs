@@ -5,20 +5,21 @@ using Xunit;
 // Scena 3: zdolności gracza z klawiszy i przycisków
 public class ZdolnosciTesty : SesjaPoziomu
 {
-	void PoziomZeZdolnoscia(int ewolucja, int poziom, int czesc = -1)
+	void PoziomZeZdolnoscia(int ewolucja, int poziom, params int[] czesci)
 	{
 		Profil(1, 0);
 		Czesc(0, 0, 4.5f, 2.9f, 1);
-		if (czesc >= 0) Czesc(1, czesc, 3.4f, 0.5f);
+		for (int i = 0; i < czesci.Length; i++) Czesc(i + 1, czesci[i], 3.4f, 0.5f - i * 2);
 		PlayerPrefs.SetInt("0Ulepszenie" + ewolucja, poziom);
 		Edytor();
-		Gram("mouse 7.5 -4.2 down", "mouse 7.5 -4.2 up");
+		Gram("mouse 7.5 -4.2 down", "mouse 0 0 up");
 	}
 
 	[Fact]
 	public void TurboPrzyspieszaIWracaPoOdnowieniu()
 	{
-		PoziomZeZdolnoscia(2, 1, 10);
+		for (int i = 3; i < 6; i++) PlayerPrefs.SetInt("0Ulepszenie" + i, 1);
+		PoziomZeZdolnoscia(2, 1, 10, 11);
 		var turbo = G.dane.ulepszeniaObiekt[0].GetComponent<Animation>();
 		Gram("key Q");
 		Assert.False(G.ikonyUlepszen[0].enabled);
@@ -27,9 +28,15 @@ public class ZdolnosciTesty : SesjaPoziomu
 		Assert.InRange(G.dane.speed, 12, 13);
 		Gram("wait 15.1");
 		Assert.True(G.ikonyUlepszen[0].enabled);
-		var k = Camera.main.transform.position;
-		Gram($"mouse {k.x + 7} {k.y - 3.5} down", $"mouse {k.x + 7} {k.y - 3.5} up", "wait 1.3");
-		Assert.False(G.ikonyUlepszen[0].enabled);
+
+		// przyciski od prawego dolnego rogu w lewo, każdy uruchamia swoją zdolność
+		var x = new[] { "7.5", "6", "4.5", "3" };
+		for (int id = 0; id < 4; id++)
+		{
+			Gram($"mouse {x[id]} -4 down", $"mouse {x[id]} -4 up");
+			Assert.Equal(Enumerable.Range(0, 4).Select(i => i <= id), G.dane.uzyto);
+		}
+		Gram("wait 1.3");
 		Assert.InRange(G.dane.speed, 12, 13);
 	}
 
@@ -45,6 +52,8 @@ public class ZdolnosciTesty : SesjaPoziomu
 		Gram("wait 2");
 		Assert.InRange(ofiara.zdrowie, 1, ofiara.maksymalneZdrowie - 1);
 		Assert.False(G.ikonyUlepszen[1].enabled);
+		// gracz stoi w miejscu przez całe odnowienie; bez ochrony zjadłyby go większe stworzenia
+		G.niesmiertelnosc = true;
 		Gram("wait 35");
 		Assert.True(G.ikonyUlepszen[1].enabled);
 	}

@@ -237,7 +237,8 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		[NonSerialized] bool gra;
 		public bool isPlaying => gra;
-		public void Play() => gra = clip != null;
+		// Każde rozpoczęte granie drukuje wiersz, bo nic tu nie słychać
+		public void Play() { gra = clip != null; if (gra) Console.WriteLine("Dźwięk: " + clip.name); }
 		public void Stop() => gra = false;
 		internal override void Wlaczenie() { if (playOnAwake) Play(); }
 		internal override void Wylaczenie() => gra = false;
