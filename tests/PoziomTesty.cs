@@ -117,9 +117,7 @@ public class PoziomTesty : SesjaPoziomu
 		Gram("wait 0.3");
 		Assert.False(stwor);
 		Assert.DoesNotContain(stwor, P.stworzenia);
-		var glon = Nowy(P.glonyObiekt[0], G.gracz.position + new Vector3(0, -40));
-		P.glony.Add(glon);
-		P.iloscGlony++;
+		var glon = Glon(G.gracz.position + new Vector3(0, -40));
 		kepa.position = glon.position;
 		Gram("wait 0.3");
 		Assert.False(glon || kepa);
@@ -143,8 +141,7 @@ public class PoziomTesty : SesjaPoziomu
 		var lowca = Stwor(3, new Vector3(4, 0)).transform;
 		var ofiara = Stwor(1, new Vector3(-4, 0)).transform;
 		var roslinozerca = Stwor(2, new Vector3(0, -10)).transform;
-		var glon = Nowy(P.glonyObiekt[0], roslinozerca.position + new Vector3(2, 0));
-		P.glony.Add(glon);
+		var glon = Glon(roslinozerca.position + new Vector3(2, 0));
 		Gram("wait 0.2");
 		int i = P.stworzenia.IndexOf(lowca), j = P.stworzenia.IndexOf(ofiara), k = P.stworzenia.IndexOf(roslinozerca);
 		Assert.Equal((gracz, 360), (P.wrogowie[i], P.dodatkowyObrot[i]));
@@ -163,11 +160,8 @@ public class PoziomTesty : SesjaPoziomu
 		Poziom(1);
 		var dane = G.dane;
 		dane.zdrowie = 500;
-		var pysk = dane.transform.GetChild(1).GetChild(0);
-		var glon = Nowy(P.glonyObiekt[0], pysk.position + pysk.up * 0.2f);
-		P.glony.Add(glon);
-		P.iloscGlony++;
-		var stek = Nowy(P.stek, pysk.position + pysk.up * 0.2f);
+		var glon = Glon(PrzedPyskiem);
+		var stek = Nowy(P.stek, PrzedPyskiem);
 		Gram("wait 1");
 		Assert.False(stek);
 		Assert.True(glon);
@@ -176,7 +170,7 @@ public class PoziomTesty : SesjaPoziomu
 		Assert.Equal("55%", G.zdrowieTekst.text);
 		Assert.True(G.gracz.localScale.x > 0.25f);
 		G.punktyDNA = 79;
-		stek = Nowy(P.stek, pysk.position + pysk.up * 0.2f);
+		stek = Nowy(P.stek, PrzedPyskiem);
 		Gram("wait 1");
 		Assert.False(stek);
 		Assert.Equal(3, dane.rozmiar);
@@ -185,12 +179,9 @@ public class PoziomTesty : SesjaPoziomu
 		// pysk roślinożercy bierze tylko glony i zdejmuje je z listy
 		Czesc(0, 1, 4.5f, 2.9f, 1);
 		Poziom(1);
-		pysk = G.dane.transform.GetChild(1).GetChild(0);
-		var maly = Stwor(1, pysk.position + pysk.up * 0.2f - G.gracz.position);
+		var maly = Stwor(1, PrzedPyskiem - G.gracz.position);
 		maly.rozmiar = 0;
-		glon = Nowy(P.glonyObiekt[0], pysk.position + pysk.up * 0.2f);
-		P.glony.Add(glon);
-		P.iloscGlony++;
+		glon = Glon(PrzedPyskiem);
 		Gram("wait 1");
 		Assert.False(glon);
 		Assert.True(maly);
@@ -290,8 +281,7 @@ public class PoziomTesty : SesjaPoziomu
 			Assert.Equal(wlaczony, dzwiek != null && dzwiek.isPlaying);
 
 			// posiłek gra przy jedzącym gryzienie mięsożercy
-			var pysk = G.dane.transform.GetChild(1).GetChild(0);
-			Nowy(P.stek, pysk.position + pysk.up * 0.2f);
+			Nowy(P.stek, PrzedPyskiem);
 			Gram("wait 0.5");
 			Assert.Equal(wlaczony, G.gracz.GetComponentsInChildren<AudioSource>().Any(a => a.clip.name == "Gryzienie" && a.isPlaying));
 		}

@@ -113,4 +113,19 @@ public abstract class SesjaPoziomu : SesjaProfilu
 		o.GetComponent<Statyczne>().panel = P;
 		return o.transform;
 	}
+
+	// Glon policzony przez panel, jak z TworzenieGlony
+	protected static Transform Glon(Vector2 pozycja)
+	{
+		var glon = Nowy(P.glonyObiekt[0], pozycja);
+		P.glony.Add(glon);
+		P.iloscGlony++;
+		return glon;
+	}
+
+	// Punkt tuż przed pierwszą częścią gracza (pyskiem)
+	protected static Vector3 PrzedPyskiem
+	{
+		get { var pysk = G.dane.transform.GetChild(1).GetChild(0); return pysk.position + pysk.up * 0.2f; }
+	}
 }
