@@ -203,7 +203,7 @@ public class Edytor : MonoBehaviour
 				else if(paletaPotwierdzenie && Input.GetMouseButtonUp(0)) WybranoKolor(); //potwierdzanie koloru
 				else if(Input.GetKeyDown(KeyCode.Escape)) DezaktywacjaPaleta(); //powrót z menu wyboru koloru
 			}
-			else UI(); //sprawdzanie UI
+			else if(Input.GetMouseButtonDown(0)) UI(); //sprawdzanie UI po kliknięciu
 		}
 		else
 		{

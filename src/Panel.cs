@@ -489,12 +489,14 @@ public class Panel : MonoBehaviour {
 		float warunek = 0.8f;
 		bool spr = default(bool);
 		while (true){
-			efekt.position = obiekt.position;
-			efekt.rotation = obiekt.rotation;
+			if (obiekt) {
+				efekt.position = obiekt.position;
+				efekt.rotation = obiekt.rotation;
+			}
 			czas += Time.deltaTime;
 			if (!spr && (!dane || czas >= czasTrwania)){
 				particle.Stop();
-				anime.Play("Disable");
+				if (anime) anime.Play("Disable");
 				spr = true;
 			}
 			// The first damage pass waits 0.8 s, then repeats every 0.15 s. Each pass hits every
@@ -512,7 +514,7 @@ public class Panel : MonoBehaviour {
 					// proportionally less damage, truncated to int.
 					float obrazenia = wartosc * (jednostka.GetCurrentColor(particle).a / 255.0f);
 					Collider2D[] trafione = Physics2D.OverlapCircleAll(jednostka.position, jednostka.GetCurrentSize(particle) * 0.5f, maskaCialo);
-					for (int i = 0, listLength = trafione.Length; i < listLength; i++) if (trafione[i].transform != dane.transform && trafione[i].GetComponent<Dane>()) trafione[i].GetComponent<Dane>().Zaatakowano((int)obrazenia);
+					for (int i = 0, listLength = trafione.Length; i < listLength; i++) if ((!dane || trafione[i].transform != dane.transform) && trafione[i].GetComponent<Dane>()) trafione[i].GetComponent<Dane>().Zaatakowano((int)obrazenia);
 				}
 				warunek += 0.15f;
 			}
@@ -571,7 +573,7 @@ public class Panel : MonoBehaviour {
 		float q = 0;
 		// The ring grows 10 units per second until it reaches zasieg, so level 2 or higher (zasieg
 		// 9) takes 0.9 s.
-		while (q < zasieg){
+		while (dane && q < zasieg){
 			obiekt.localScale = new Vector3(q, 1, q);
 			swiatlo.range = q * 10;
 			efekt.position = dane.transform.position;
@@ -579,7 +581,7 @@ public class Panel : MonoBehaviour {
 			q += Time.deltaTime * 10;
 		}
 		//Atak
-		for (int i = 0, listLength = Physics2D.OverlapCircleAll(dane.transform.position, 0.7f * zasieg, maskaCialo).Length; i < listLength; i++){
+		if (dane) for (int i = 0, listLength = Physics2D.OverlapCircleAll(dane.transform.position, 0.7f * zasieg, maskaCialo).Length; i < listLength; i++){
 			Dane skrypt = Physics2D.OverlapCircleAll(dane.transform.position, 0.7f * zasieg, maskaCialo)[i].GetComponent<Dane>();
 			if (skrypt != dane) {
 				skrypt.porazony = true;
@@ -608,7 +610,7 @@ public class Panel : MonoBehaviour {
 	public float[] TablicaWartosci (int poziom) {
 		float[] tablica = new float[]{1, 1, 1};
 		float[] tablicaMnoznik = new float[]{1.5f, 0.75f, 2};
-		for (int i = 0; i + 1 < poziom; i++) tablica[i] = tablicaMnoznik[i];
+		for (int i = 0; i + 1 < poziom && i < tablica.Length; i++) tablica[i] = tablicaMnoznik[i];
 		return tablica;
 	}
 

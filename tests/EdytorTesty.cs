@@ -177,7 +177,10 @@ public class EdytorTesty : SesjaProfilu
 		PlayerPrefs.SetInt("0Ulepszenie0", 1);
 		Edytor();
 		Gram("mouse 3.4 -1 down", "wait 1", "mouse -3 0 hold", "mouse -3 0 up");
-		Gram("click Wyglad", "click 3", "click Czesci", "mouse 7.5 -4.2 down");
+		// w oknie wyglądu sam wskaźnik nad "Koniec" nie kończy edycji
+		Gram("click Wyglad", "click 3", "mouse 7.5 -4.2 hold");
+		Assert.Equal(2, Gra.scena);
+		Gram("mouse 7.5 -4.2 up", "click Czesci", "mouse 7.5 -4.2 down");
 		Assert.Equal(3, Gra.scena);
 		Assert.Equal(14, PlayerPrefs.GetInt("0Punkty"));
 		Assert.False(PlayerPrefs.HasKey("0Id2") || PlayerPrefs.HasKey("0PX2") || PlayerPrefs.HasKey("0Rozmiar2"));

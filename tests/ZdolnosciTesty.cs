@@ -76,8 +76,8 @@ public class ZdolnosciTesty : SesjaPoziomu
 	[Fact]
 	public void PorazenieWZasieguPoziomu()
 	{
-		// pierścień rośnie 10 na sekundę do 6 albo 9, razi w 0.7 zasięgu
-		foreach (var (poziom, daleko, czas) in new[] { (1, false, 0.55f), (2, true, 0.85f) })
+		// pierścień rośnie 10 na sekundę do 6 albo 9, razi w 0.7 zasięgu; od poziomu 4 porażenie trwa dwa razy dłużej
+		foreach (var (poziom, daleko, czas, porazenie) in new[] { (1, false, 0.55f, 4), (2, true, 0.85f, 4), (5, true, 0.85f, 8) })
 		{
 			PoziomZeZdolnoscia(5, poziom);
 			Gram("key R", "wait " + czas);
@@ -88,7 +88,7 @@ public class ZdolnosciTesty : SesjaPoziomu
 			Assert.Equal(daleko, dalej.porazony);
 			Assert.False(G.dane.porazony);
 			Assert.Contains(Silnik.Wszystkie(), o => o.name == "DzwiekElektrycznosc(Clone)");
-			Gram("wait 4");
+			Gram("wait " + porazenie);
 			Assert.False(blisko.porazony);
 			Assert.False(G.ikonyUlepszen[3].enabled);
 		}
