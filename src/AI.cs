@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class AI : MonoBehaviour
@@ -20,9 +17,5 @@ public class AI : MonoBehaviour
 		dane.rozmiar = 0;
 		dane.niestandardowa = true;
 		dane.enabled = true;
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class Audio : MonoBehaviour
@@ -51,9 +48,5 @@ public class Audio : MonoBehaviour
 	public virtual void Tryb(bool wynik)
 	{
 		gameObject.SetActive(wynik);
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class Banka : MonoBehaviour
@@ -38,9 +35,5 @@ public class Banka : MonoBehaviour
 				}
 			}
 		}
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

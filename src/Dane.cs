@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class Dane : MonoBehaviour
@@ -363,9 +360,5 @@ public class Dane : MonoBehaviour
 			Animation animation = (Animation)enumerator.Current;
 			animation.Play(nazwa);
 		}
-	}
-	
-	public virtual void Main()
-	{
 	}
 }

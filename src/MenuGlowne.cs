@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine.SceneManagement;
 
 [Serializable]
