@@ -14,9 +14,9 @@ public class Audio : MonoBehaviour
 	{
 		// Only the first copy, created within five seconds of start, survives; later duplicates
 		// destroy themselves.
-		if (GameObject.FindGameObjectsWithTag("Audio").Length > 1 || !(Time.time <= (float)5))
+		if (GameObject.FindGameObjectsWithTag("Audio").Length > 1 || Time.time > 5)
 		{
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 		else
 		{

@@ -10,23 +10,23 @@ public class Banka : MonoBehaviour
 		// stays usable below.
 		Panel panel = GetComponent<Statyczne>().panel;
 		panel.RozpoczecieDzwiek(0, transform);
-		UnityEngine.Object.Destroy(gameObject);
+		Destroy(gameObject);
 		if (UnityEngine.Random.value <= 0.5f)
 		{
 			// Upper bound is sqrt(1..9), about 1 to 3, so the loop spawns at most three items.
-			float num = Mathf.Sqrt((float)UnityEngine.Random.Range(1, 10));
+			float num = Mathf.Sqrt(UnityEngine.Random.Range(1, 10));
 			float num2 = UnityEngine.Random.Range(0f, num);
 			// i < num2 with a float bound: num2 of 2.3 spawns three items, 0.0 spawns none.
 			for (int i = 0; i < num2; i++)
 			{
 				if (UnityEngine.Random.value > 0.5f)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate(panel.stek, transform.position, Quaternion.identity);
+					GameObject gameObject = Instantiate(panel.stek, transform.position, Quaternion.identity);
 					gameObject.GetComponent<Statyczne>().panel = panel;
 				}
 				else
 				{
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(panel.glonyObiekt[0], transform.position, Quaternion.identity);
+					GameObject gameObject2 = Instantiate(panel.glonyObiekt[0], transform.position, Quaternion.identity);
 					gameObject2.GetComponent<Statyczne>().panel = panel;
 					// Algae must be registered in panel.glony and counted in iloscGlony so eating
 					// can remove them later.

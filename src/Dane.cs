@@ -120,17 +120,17 @@ public class Dane : MonoBehaviour
 				}
 				// Only the player gets one circle collider per segment, placed at the segment's
 				// negated local y times 100.
-				CircleCollider2D circleCollider2D = (CircleCollider2D)gameObject.AddComponent(typeof(CircleCollider2D));
+				CircleCollider2D circleCollider2D = gameObject.AddComponent<CircleCollider2D>();
 				circleCollider2D.radius = rozmiarSegment[i].x;
-				float num = (0f - segment.localPosition.y) * (float)100;
+				float num = -segment.localPosition.y * 100;
 				Vector2 offset = circleCollider2D.offset;
 				offset.y = num;
 				circleCollider2D.offset = offset;
 			}
 		}
 		// Inspector speed is rescaled: 10 becomes 5 + 2 = 7, and deceleration per frame is 7/30.
-		predkosc = (float)5 + predkosc * 0.2f;
-		spowalnianie = predkosc / (float)30;
+		predkosc = 5 + predkosc * 0.2f;
+		spowalnianie = predkosc / 30;
 		obrotPredkosc = 2.5f + obrotPredkosc * 0.1f;
 		// Size 2 gives 400 + 600 = 1000 health, also stored as the maximum.
 		zdrowie = 400 + 300 * rozmiar;
@@ -139,7 +139,7 @@ public class Dane : MonoBehaviour
 		if (rozmiar != 0 && rozmiar != 2)
 		{
 			// Size 3 scales to 0.325, size 1 to 0.175; sizes 0 and 2 stay at 0.25.
-			transform.localScale += (float)(rozmiar - 2) * new Vector3(0.075f, 0.075f, 0.075f);
+			transform.localScale += (rozmiar - 2) * new Vector3(0.075f, 0.075f, 0.075f);
 		}
 		// Mass grows with the cube of size: size 2 gives 8.1.
 		fizyka.mass = 0.1f + rozmiar * rozmiar * rozmiar;
@@ -182,9 +182,9 @@ public class Dane : MonoBehaviour
 			panel.iloscGlony--;
 		}
 		// A target without Dane is a plain item and is simply destroyed.
-		if (!(bool)dane)
+		if (!dane)
 		{
-			UnityEngine.Object.Destroy(other.gameObject);
+			Destroy(other.gameObject);
 		}
 		else if (!dane.gracz)
 		{
@@ -197,13 +197,13 @@ public class Dane : MonoBehaviour
 		if (gracz)
 		{
 			float num = 0.5f;
-			if ((bool)dane)
+			if (dane)
 			{
-				num = (float)dane.rozmiar;
+				num = dane.rozmiar;
 			}
 			else if (other.name.Contains("Stek"))
 			{
-				num = (float)0;
+				num = 0;
 			}
 			panel.gracz.DNA(num);
 		}
@@ -215,17 +215,17 @@ public class Dane : MonoBehaviour
 		if (blokada != wynik)
 		{
 			blokada = wynik;
-			yield return new WaitForSeconds((float)2);
+			yield return new WaitForSeconds(2);
 			blokada = !wynik;
 		}
 	}
 	
 	public virtual void Smierc(bool zezarcie)
 	{
-		UnityEngine.Object.Destroy(gameObject);
-		if ((bool)pasek)
+		Destroy(gameObject);
+		if (pasek)
 		{
-			UnityEngine.Object.Destroy(pasek.gameObject);
+			Destroy(pasek.gameObject);
 		}
 		if (!zezarcie)
 		{
@@ -233,7 +233,7 @@ public class Dane : MonoBehaviour
 			// leaves one.
 			for (int num = -1; num < rozmiar; num++)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(panel.stek, transform.position + (Vector3)new Vector2(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f)), Quaternion.identity);
+				GameObject gameObject = Instantiate(panel.stek, transform.position + (Vector3)new Vector2(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f)), Quaternion.identity);
 				gameObject.GetComponent<Statyczne>().panel = panel;
 			}
 		}
@@ -249,9 +249,9 @@ public class Dane : MonoBehaviour
 		{
 			if (!blokadaRuch || uprawnienia)
 			{
-				speed += wartosc * predkosc * Time.deltaTime * (float)4;
+				speed += wartosc * predkosc * Time.deltaTime * 4;
 				// Speed is clamped to predkosc times wartosc in magnitude.
-				if (!(Mathf.Abs(speed) <= predkosc * wartosc))
+				if (Mathf.Abs(speed) > predkosc * wartosc)
 				{
 					speed = predkosc * wartosc;
 				}
@@ -265,7 +265,7 @@ public class Dane : MonoBehaviour
 			}
 			ruch = true;
 			// Cancels physics spin so rotation comes only from RotateTowards.
-			fizyka.angularVelocity = (float)0;
+			fizyka.angularVelocity = 0;
 		}
 	}
 	
@@ -281,7 +281,7 @@ public class Dane : MonoBehaviour
 					model.GetChild(i).localScale = rozmiarSegment[i];
 				}
 			}
-			if (speed != (float)0)
+			if (speed != 0)
 			{
 				if (!ruch)
 				{
@@ -290,9 +290,9 @@ public class Dane : MonoBehaviour
 						// Subtracts even when speed is negative, so reverse motion is not slowed
 						// toward zero by this step.
 						speed -= spowalnianie;
-						if (!(Mathf.Abs(speed) > spowalnianie))
+						if (Mathf.Abs(speed) <= spowalnianie)
 						{
-							speed = (float)0;
+							speed = 0;
 						}
 					}
 					if (staryRuch && !niestandardowa)
@@ -328,7 +328,7 @@ public class Dane : MonoBehaviour
 		{
 			// Waits until the first segment's local x settles near zero before switching to the
 			// passive animation.
-			if (!(Mathf.Abs(obiekt.localPosition.x) >= 0.0005f))
+			if (Mathf.Abs(obiekt.localPosition.x) < 0.0005f)
 			{
 				break;
 			}
@@ -344,20 +344,16 @@ public class Dane : MonoBehaviour
 	
 	public virtual void AnimacjaOgony(int wartosc)
 	{
-		IEnumerator enumerator = ogony.GetEnumerator();
-		while (enumerator.MoveNext())
+		foreach (Animation animation in ogony)
 		{
-			Animation animation = (Animation)enumerator.Current;
-			animation["Passive"].speed = (float)wartosc;
+			animation["Passive"].speed = wartosc;
 		}
 	}
 	
 	public virtual void AnimacjaPletwy(string nazwa)
 	{
-		IEnumerator enumerator = pletwy.GetEnumerator();
-		while (enumerator.MoveNext())
+		foreach (Animation animation in pletwy)
 		{
-			Animation animation = (Animation)enumerator.Current;
 			animation.Play(nazwa);
 		}
 	}

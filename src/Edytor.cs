@@ -183,7 +183,7 @@ public class Edytor : MonoBehaviour
 		int mnoznik = 1; //mnożnik
 		// The sign of y is read before the scale is overwritten, so mirrored parts with negative y
 		// keep their flip after resizing.
-		if(!(obiekt.localScale.y >= 0)) mnoznik = -1; //obrócony obiekt
+		if(obiekt.localScale.y < 0) mnoznik = -1; //obrócony obiekt
 		// Each size step adds 10% of the default: a step of 3 gives 1.3× and −5 gives 0.5×; UI
 		// keeps the step within −5..5, so the scale never reaches zero.
 		obiekt.localScale = rozmiar+rozmiar*0.1f*listaRozmiar[i]; //przeliczanie nowego rozmiaru o 10%
@@ -391,7 +391,7 @@ public class Edytor : MonoBehaviour
 	{
 		// During edit, the first 0.75 s of holding leaves the part in place, so a short tap can
 		// open the size box instead of moving the part.
-		if(edycja && !(rozmiarCzas >= 0.75f)) rozmiarCzas += Time.deltaTime; //poczekaj na ewentualną edycję
+		if(edycja && rozmiarCzas < 0.75f) rozmiarCzas += Time.deltaTime; //poczekaj na ewentualną edycję
 		else if(!PolowaEkran()) //kursor poza sekcją wyboru
 		{
 			if(modelUlepszenie.gameObject.activeSelf) //jeśli obiekt aktywny
@@ -468,9 +468,9 @@ public class Edytor : MonoBehaviour
 				// Above y = 2 the part points at segment 0, below −2 at segment 5; the model must
 				// keep at least six children.
 				if(punkt.y >= 2) //jeśli wyżej niż głowa rybki
-					Obrot(modelUlepszenie, (Vector2)model.GetChild(0).position); //to ustaw do głowy
+					Obrot(modelUlepszenie, model.GetChild(0).position); //to ustaw do głowy
 				else if(punkt.y <= -2) //jeśli poniżej ogona
-					Obrot(modelUlepszenie, (Vector2)model.GetChild(5).position); //to ustaw do ogona
+					Obrot(modelUlepszenie, model.GetChild(5).position); //to ustaw do ogona
 				else //obróć gdziekolwiek pomiędzy
 				{
 					float wysokosc = modelUlepszenie.position.y;
@@ -481,8 +481,8 @@ public class Edytor : MonoBehaviour
 					punkt.y = yt.distance; //dystans górnego bieguna
 					// The tilt follows the surface slope across the part height: if the ray
 					// distances differ by 0.5 over a height of 1, atan(0.5) ≈ 26.6°, and the angle
-					// is negated. 57.29578 converts radians to degrees.
-					float odwrot = 57.29578f * Mathf.Atan((punkt.y-punkt.x)/(boxTymczas.y-boxTymczas.x)); //odwracanie zamierzonej rotacji
+					// is negated.
+					float odwrot = Mathf.Rad2Deg * Mathf.Atan((punkt.y-punkt.x)/(boxTymczas.y-boxTymczas.x)); //odwracanie zamierzonej rotacji
 					Vector3 obrot = modelUlepszenie.eulerAngles;
 					obrot.z = -odwrot; //obracanie oryginalnego obiektu
 					modelUlepszenie.eulerAngles = obrot;
@@ -617,7 +617,7 @@ public class Edytor : MonoBehaviour
 		}
 		// Only a short tap in edit mode opens the size box, and only for ids 2, 3 and from 8 up;
 		// ids 0, 1 and 4–7 cannot be resized.
-		if(edycja && !(rozmiarCzas >= 0.75f) && (id < 4 || id > 7) && id > 1 && edytowany[0]) //przy edycji i zmiana rozmiaru
+		if(edycja && rozmiarCzas < 0.75f && (id < 4 || id > 7) && id > 1 && edytowany[0]) //przy edycji i zmiana rozmiaru
 		{
 			rozmiarObiekt.SetActive(true); //włączenia okna
 			rozmiarObiekt.GetComponentInChildren<Text>().text = listaRozmiar[IdObiekt(edytowany[0])]+""; //wpisywanie rozmiaru ulepszenia
@@ -751,7 +751,7 @@ public class Edytor : MonoBehaviour
 
 		float rozmiar2 = 4.68f; //połowa wielkości palety
 		float procent = 1f / 18;
-		if(klik.x < -rozmiar2 || klik.x > rozmiar2 || klik.y < -rozmiar2 || !(klik.y <= rozmiar2)) return; //sprawdzanie czy kliknięto wewnątrz prtostokąta palety
+		if(klik.x < -rozmiar2 || klik.x > rozmiar2 || klik.y < -rozmiar2 || klik.y > rozmiar2) return; //sprawdzanie czy kliknięto wewnątrz prtostokąta palety
 		// Clicks are snapped to 18 steps and then divided by 17, so the results run from 0 to 1
 		// inclusive. The left edge shows the full tint and the right edge is lighter.
 		float jasnosc = 1-Zaokraglanie((klik.x+rozmiar2)/(rozmiar2*2), procent); //określanie poziomu jasności [0 - czarny; 1 - aktualny kolor]
@@ -800,7 +800,7 @@ public class Edytor : MonoBehaviour
 		Transform siatka = paletaKolorow.transform.GetChild(0); //odczyt siatki
 		for(int i = 1; i < 18; i++) //przpisywanie koloru
 		{
-			Image transparent = (Image)siatka.GetChild(i).GetComponent(typeof(Image)); //pobranier obrazka domyślnego
+			Image transparent = siatka.GetChild(i).GetComponent<Image>(); //pobranier obrazka domyślnego
 			transparent.color = new Color(kolor.r, kolor.g, kolor.b, transparent.color.a); //zapisywanie koloru do obrazka z hitboxami
 		}
 	}
@@ -830,7 +830,7 @@ public class Edytor : MonoBehaviour
 				else if(p == 3) rgb[1] -= 15; //przewijanie kolorów na osi zielonego
 				else if(p == 4) rgb[0] += 15; //przewijanie kolorów na osi czerwonego
 				else if(p == 5) rgb[2] -= 15; //przewijanie kolorów na osi niebieskiego
-				((Image)potomek.GetComponent(typeof(Image))).color = new Color32((byte)rgb[0], (byte)rgb[1], (byte)rgb[2], 255); //wpisywanie koloru do pojedyńczego pola
+				potomek.GetComponent<Image>().color = new Color32((byte)rgb[0], (byte)rgb[1], (byte)rgb[2], 255); //wpisywanie koloru do pojedyńczego pola
 			}
 		Destroy(szkic); //usuwanie szkicu
 	}
@@ -866,7 +866,7 @@ public class Edytor : MonoBehaviour
 		return trafienie; //zwrócenie wyniku sprawdzania
 	}
 
-	public virtual bool PolowaEkran() => Input.mousePosition.x > polowaEkran ? true : false; //czy kliknięcie [true] odbyło się w polu planszy
+	public virtual bool PolowaEkran() => Input.mousePosition.x > polowaEkran; //czy kliknięcie [true] odbyło się w polu planszy
 
 	public virtual int IdObiekt(Transform obiekt) //pobiera id z zapisu obiektów
 	{
@@ -886,7 +886,7 @@ public class Edytor : MonoBehaviour
 	public virtual void Obrot(Transform obiekt, Vector2 punkt) //obracanie obiektu w wyznaczonym kierunku
 	{
 		Vector2 kierunek = punkt - (Vector2)obiekt.position; //obliczanie kierunku
-		if(kierunek != (Vector2)Vector3.zero) //obiekt obrócony
+		if(kierunek != Vector2.zero) //obiekt obrócony
 		{
 			float kat = Mathf.Atan2(kierunek.y, kierunek.x) * Mathf.Rad2Deg; //obliczanie kąta do obrotu
 			obiekt.rotation = Quaternion.AngleAxis(kat, Vector3.forward); //wykonywanie obrotu

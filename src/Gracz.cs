@@ -100,7 +100,7 @@ public class Gracz : MonoBehaviour
 
 			// Part 2 is placed at z -1 so it draws in front of the body.
 			if (id == 2) dystans.z = -1;
-			obiekt[0] = (Instantiate(zasoby.ulepszenia[id], dystans, Quaternion.Euler(0, 0, PlayerPrefs.GetFloat(profil + "Obrot" + i)))).transform;
+			obiekt[0] = Instantiate(zasoby.ulepszenia[id], dystans, Quaternion.Euler(0, 0, PlayerPrefs.GetFloat(profil + "Obrot" + i))).transform;
 			obiekt[0].name = zasoby.ulepszenia[id].name;
 
 			//tworzenie
@@ -147,7 +147,7 @@ public class Gracz : MonoBehaviour
 				
 			// Part 11 also stores its own transform in slots 4 and 5, which the poison ability
 			// reads.
-			if (id == 11) this.dane.ulepszeniaObiekt[(0 + 4) + b] = obiekt[b];
+			if (id == 11) this.dane.ulepszeniaObiekt[4 + b] = obiekt[b];
 
 			if (obiekt[b].childCount > 0) obiekt[b].GetChild(0).parent = najblizszy;
 		}
@@ -181,7 +181,7 @@ public class Gracz : MonoBehaviour
 
 			Transform UIgalaz = Instantiate(uiGotGalazka.gameObject).transform;
 			UIgalaz.SetParent(uiGot);
-			UIgalaz.localPosition = new Vector2(0, (float)licznik * 1.5f);
+			UIgalaz.localPosition = new Vector2(0, licznik * 1.5f);
 			UIgalaz.localRotation = Quaternion.identity;
 
 			UIgalaz.name = i + string.Empty;
@@ -295,7 +295,7 @@ public class Gracz : MonoBehaviour
 						switch (id)
 						{
 							case 0: this.panel.Turbo(this.dane, id); break;
-							case 1: this.panel.Trucizna(this.dane, id, this.dane.ulepszeniaObiekt[(0 + 4)], this.dane.ulepszeniaObiekt[(0 * 2 + 2)].GetComponent<Animation>()); if (this.dane.ulepszeniaObiekt[(0 * 2 + 3)]) this.panel.Trucizna(this.dane, id, this.dane.ulepszeniaObiekt[(0 + 5)], this.dane.ulepszeniaObiekt[(0 * 2 + 3)].GetComponent<Animation>()); break;
+							case 1: this.panel.Trucizna(this.dane, id, this.dane.ulepszeniaObiekt[4], this.dane.ulepszeniaObiekt[2].GetComponent<Animation>()); if (this.dane.ulepszeniaObiekt[3]) this.panel.Trucizna(this.dane, id, this.dane.ulepszeniaObiekt[5], this.dane.ulepszeniaObiekt[3].GetComponent<Animation>()); break;
 							case 2: this.panel.Kamuflaz(this.dane, id); break;
 							case 3: this.panel.Elektryczna(this.dane, id); break;
 						}
@@ -334,7 +334,7 @@ public class Gracz : MonoBehaviour
 		{
 			// Mouse steering starts only on the left half; idDotyk counts extra presses while
 			// steering.
-			if (this.idDotyk < 0 && !(pozycja.x > 0))
+			if (this.idDotyk < 0 && pozycja.x <= 0)
 			{
 				this.idDotyk = 0; this.zmianaDotyk = false;
 				this.pozycjaDotyk = pozycja; this.pad.parent.GetChild(0).localPosition = pozycja; this.pad.parent.gameObject.SetActive(true);
@@ -344,7 +344,7 @@ public class Gracz : MonoBehaviour
 		}
 		else if (Input.GetMouseButton(0))
 		{
-			if (!(pozycja.x > 0) && this.idDotyk == 0){ if (Vector2.Distance(pozycja, this.pozycjaDotyk) > 0.1f) this.RuchGalka(pozycja, true); else this.pad.position = this.pad.parent.GetChild(0).position; }
+			if (pozycja.x <= 0 && this.idDotyk == 0){ if (Vector2.Distance(pozycja, this.pozycjaDotyk) > 0.1f) this.RuchGalka(pozycja, true); else this.pad.position = this.pad.parent.GetChild(0).position; }
 		}
 		else if (Input.GetMouseButtonUp(0))
 		{
@@ -362,7 +362,7 @@ public class Gracz : MonoBehaviour
 				switch (id)
 				{
 					case 0: this.panel.Turbo(this.dane, id); break;
-					case 1: this.panel.Trucizna(this.dane, id, this.dane.ulepszeniaObiekt[(0 + 4)], this.dane.ulepszeniaObiekt[(0 * 2 + 2)].GetComponent<Animation>()); if (this.dane.ulepszeniaObiekt[(0 * 2 + 3)]) this.panel.Trucizna(this.dane, id, this.dane.ulepszeniaObiekt[(0 + 5)], this.dane.ulepszeniaObiekt[(0 * 2 + 3)].GetComponent<Animation>()); break;
+					case 1: this.panel.Trucizna(this.dane, id, this.dane.ulepszeniaObiekt[4], this.dane.ulepszeniaObiekt[2].GetComponent<Animation>()); if (this.dane.ulepszeniaObiekt[3]) this.panel.Trucizna(this.dane, id, this.dane.ulepszeniaObiekt[5], this.dane.ulepszeniaObiekt[3].GetComponent<Animation>()); break;
 					case 2: this.panel.Kamuflaz(this.dane, id); break;
 					case 3: this.panel.Elektryczna(this.dane, id); break;
 				}
@@ -383,7 +383,7 @@ public class Gracz : MonoBehaviour
 		}
 
 		if (Input.GetKeyDown(KeyCode.Q) && this.dane.ulepszenia[0] > 0 && !this.dane.uzyto[0]) this.panel.Turbo(this.dane, 0);
-		if (Input.GetKeyDown(KeyCode.Alpha2) && this.dane.ulepszenia[1] > 0 && !this.dane.uzyto[1]) { this.panel.Trucizna(this.dane, 1, this.dane.ulepszeniaObiekt[(0 + 4)], this.dane.ulepszeniaObiekt[(0 * 2 + 2)].GetComponent<Animation>()); if (this.dane.ulepszeniaObiekt[(0 * 2 + 3)]) this.panel.Trucizna(this.dane, 1, this.dane.ulepszeniaObiekt[(0 + 5)], this.dane.ulepszeniaObiekt[(0 * 2 + 3)].GetComponent<Animation>()); }
+		if (Input.GetKeyDown(KeyCode.Alpha2) && this.dane.ulepszenia[1] > 0 && !this.dane.uzyto[1]) { this.panel.Trucizna(this.dane, 1, this.dane.ulepszeniaObiekt[4], this.dane.ulepszeniaObiekt[2].GetComponent<Animation>()); if (this.dane.ulepszeniaObiekt[3]) this.panel.Trucizna(this.dane, 1, this.dane.ulepszeniaObiekt[5], this.dane.ulepszeniaObiekt[3].GetComponent<Animation>()); }
 		if (Input.GetKeyDown(KeyCode.E) && this.dane.ulepszenia[2] > 0 && !this.dane.uzyto[2]) this.panel.Kamuflaz(this.dane, 2);
 		if (Input.GetKeyDown(KeyCode.R) && this.dane.ulepszenia[3] > 0 && !this.dane.uzyto[3]) this.panel.Elektryczna(this.dane, 3);
 	}

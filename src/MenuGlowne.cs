@@ -60,7 +60,7 @@ public class MenuGlowne : MonoBehaviour
 			var ustawienie = PlayerPrefs.GetInt(i + "Ustawienia");
 			if (Konwertowanie(ustawienie))
 			{
-				(Kontroler.GetChild(i).GetChild(0).GetChild(0).GetChild(0)).GetComponent<Image>().enabled = true;
+				Kontroler.GetChild(i).GetChild(0).GetChild(0).GetChild(0).GetComponent<Image>().enabled = true;
 				if (i == 2)
 					audioKontroler.Tryb(false);
 			}
@@ -77,9 +77,9 @@ public class MenuGlowne : MonoBehaviour
 
 		if (PlayerPrefs.HasKey(i + "Nazwa"))
 		{
-			(Obiekt.GetChild(0)).GetComponent<Text>().text = PlayerPrefs.GetString(i + "Nazwa");
+			Obiekt.GetChild(0).GetComponent<Text>().text = PlayerPrefs.GetString(i + "Nazwa");
 
-			(Obiekt.GetChild(1)).GetComponent<Text>().text = "Lv. " + Mathf.Clamp(PlayerPrefs.GetInt(i + "Mapa") + 1, 1, 20);
+			Obiekt.GetChild(1).GetComponent<Text>().text = "Lv. " + Mathf.Clamp(PlayerPrefs.GetInt(i + "Mapa") + 1, 1, 20);
 		}
 		else
 		{
@@ -88,9 +88,9 @@ public class MenuGlowne : MonoBehaviour
 			// the three hidden fields.
 			for (g = 0; g < 3; g++)
 			{
-				(Obiekt.GetChild(g)).gameObject.SetActive(false);
+				Obiekt.GetChild(g).gameObject.SetActive(false);
 			}
-			(Obiekt.GetChild(g)).gameObject.SetActive(true);
+			Obiekt.GetChild(g).gameObject.SetActive(true);
 		}
 	}
 
@@ -195,7 +195,7 @@ public class MenuGlowne : MonoBehaviour
 		if (count == 0)
 			return;
 
-		var x = aktywnosc[(count - 1)];
+		var x = aktywnosc[count - 1];
 		NoweOkno(x);
 		aktywnosc.Remove(x);
 	}
@@ -207,7 +207,7 @@ public class MenuGlowne : MonoBehaviour
 
 	public virtual bool Konwertowanie(int i)
 	{
-		return (i == 0 ? 0 : 1) != 0;
+		return i != 0;
 	}
 
 	public virtual void Wczytywanie(int id)
@@ -232,7 +232,7 @@ public class MenuGlowne : MonoBehaviour
 			Exit(staryTekst);
 		foreach (Text tekst in obiekt.GetComponentsInChildren<Text>())
 		{
-			((Graphic)tekst).color = (Color)new Color32(30, 175, 250, 255);
+			tekst.color = new Color32(30, 175, 250, 255);
 		}
 		staryTekst = obiekt;
 	}
@@ -241,7 +241,7 @@ public class MenuGlowne : MonoBehaviour
 	{
 		foreach (Text tekst in obiekt.GetComponentsInChildren<Text>())
 		{
-			((Graphic)tekst).color = (Color)new Color32(233, 233, 233, 255);
+			tekst.color = new Color32(233, 233, 233, 255);
 		}
 	}
 }

@@ -62,7 +62,7 @@ public class Panel : MonoBehaviour {
 
 	public void Start () {
 		// Forces a 16:9 camera aspect regardless of the screen.
-		Camera.main.aspect = (float)16 / 9;
+		Camera.main.aspect = 16f / 9;
 		gracz = GetComponent<Gracz>();
 		kamuflazMaterialy[0] = gracz.gracz.GetChild(0).GetChild(1).GetComponent<Renderer>().material;
 		nawigator = new GameObject().transform;
@@ -485,9 +485,9 @@ public class Panel : MonoBehaviour {
 		float wartosc = 12 * tablica[2];
 		float czasTrwania = 3 * tablica[0];
 		float oczekiwanie = 30 * tablica[1];
-		float czas = default(float);
+		float czas = 0;
 		float warunek = 0.8f;
-		bool spr = default(bool);
+		bool spr = false;
 		while (true){
 			if (obiekt) {
 				efekt.position = obiekt.position;
@@ -615,9 +615,8 @@ public class Panel : MonoBehaviour {
 	}
 
 	public float ObrotTangens(Vector2 dlugosc) {
-		// The constant is degrees per radian. Atan of y/x loses the quadrant, so results lie in
-		// (−90, 90).
-		float kat = 57.29578f * Mathf.Atan(dlugosc.y / dlugosc.x);
+		// Atan of y/x loses the quadrant, so results lie in (−90, 90).
+		float kat = Mathf.Rad2Deg * Mathf.Atan(dlugosc.y / dlugosc.x);
 		return -kat;
 	}
 	
@@ -651,7 +650,7 @@ public class Panel : MonoBehaviour {
 	
 	public void Obrot(Transform obiekt, Vector2 punkt) {
 		Vector2 dlugosc = punkt - (Vector2)obiekt.position;
-		if (dlugosc != (Vector2)Vector3.zero) {
+		if (dlugosc != Vector2.zero) {
 			float kat = Mathf.Atan2(dlugosc.y, dlugosc.x) * Mathf.Rad2Deg;
 			obiekt.rotation = Quaternion.AngleAxis(kat, Vector3.forward);
 		}

@@ -26,7 +26,7 @@ public class Plujka : MonoBehaviour
 	public IEnumerator Plucie()
 	{
 		plucie = true;
-		efekt = ((GameObject)Instantiate(daneGlobalna.panel.particleAtrament)).transform;
+		efekt = Instantiate(daneGlobalna.panel.particleAtrament).transform;
 		var rozmiar = daneGlobalna.transform.localScale.x*4;
 		efekt.localScale = new Vector3(rozmiar, rozmiar, 1);
 		
