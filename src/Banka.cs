@@ -14,23 +14,23 @@ public class Banka : MonoBehaviour
 		if (UnityEngine.Random.value <= 0.5f)
 		{
 			// Upper bound is sqrt(1..9), about 1 to 3, so the loop spawns at most three items.
-			float num = Mathf.Sqrt(UnityEngine.Random.Range(1, 10));
-			float num2 = UnityEngine.Random.Range(0f, num);
-			// i < num2 with a float bound: num2 of 2.3 spawns three items, 0.0 spawns none.
-			for (int i = 0; i < num2; i++)
+			float granica = Mathf.Sqrt(UnityEngine.Random.Range(1, 10));
+			float ilosc = UnityEngine.Random.Range(0f, granica);
+			// i < ilosc with a float bound: ilosc of 2.3 spawns three items, 0.0 spawns none.
+			for (int i = 0; i < ilosc; i++)
 			{
 				if (UnityEngine.Random.value > 0.5f)
 				{
-					GameObject gameObject = Instantiate(panel.stek, transform.position, Quaternion.identity);
-					gameObject.GetComponent<Statyczne>().panel = panel;
+					GameObject stekKopia = Instantiate(panel.stek, transform.position, Quaternion.identity);
+					stekKopia.GetComponent<Statyczne>().panel = panel;
 				}
 				else
 				{
-					GameObject gameObject2 = Instantiate(panel.glonyObiekt[0], transform.position, Quaternion.identity);
-					gameObject2.GetComponent<Statyczne>().panel = panel;
+					GameObject glonKopia = Instantiate(panel.glonyObiekt[0], transform.position, Quaternion.identity);
+					glonKopia.GetComponent<Statyczne>().panel = panel;
 					// Algae must be registered in panel.glony and counted in iloscGlony so eating
 					// can remove them later.
-					panel.glony.Add(gameObject2.transform);
+					panel.glony.Add(glonKopia.transform);
 					panel.iloscGlony++;
 				}
 			}

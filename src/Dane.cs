@@ -122,9 +122,9 @@ public class Dane : MonoBehaviour
 				// negated local y times 100.
 				CircleCollider2D circleCollider2D = gameObject.AddComponent<CircleCollider2D>();
 				circleCollider2D.radius = rozmiarSegment[i].x;
-				float num = -segment.localPosition.y * 100;
+				float przesuniecie = -segment.localPosition.y * 100;
 				Vector2 offset = circleCollider2D.offset;
-				offset.y = num;
+				offset.y = przesuniecie;
 				circleCollider2D.offset = offset;
 			}
 		}
@@ -145,7 +145,7 @@ public class Dane : MonoBehaviour
 		fizyka.mass = 0.1f + rozmiar * rozmiar * rozmiar;
 	}
 	
-	public virtual void Zaatakowano(int dmg)
+	public virtual void Zaatakowano(int obrazenia)
 	{
 		if (gracz)
 		{
@@ -153,13 +153,13 @@ public class Dane : MonoBehaviour
 			// invulnerability is active.
 			if (!panel.gracz.niesmiertelnosc)
 			{
-				panel.gracz.Zdrowie(dmg);
+				panel.gracz.Zdrowie(obrazenia);
 				panel.gracz.StartCoroutine("Niesmiertelnosc");
 			}
 		}
 		else
 		{
-			zdrowie -= dmg;
+			zdrowie -= obrazenia;
 			if (zdrowie <= 0)
 			{
 				Smierc(false);
@@ -173,7 +173,7 @@ public class Dane : MonoBehaviour
 	
 	public virtual void Zezarcie(Dane dane, Transform other)
 	{
-		panel.DzwiekNieznaneId(this);
+		panel.DzwiekJedzenia(this);
 		if (glonojad)
 		{
 			// An algae eater removes the eaten transform from the algae list whatever it ate, and
@@ -196,16 +196,16 @@ public class Dane : MonoBehaviour
 		}
 		if (gracz)
 		{
-			float num = 0.5f;
+			float wartosc = 0.5f;
 			if (dane)
 			{
-				num = dane.rozmiar;
+				wartosc = dane.rozmiar;
 			}
 			else if (other.name.Contains("Stek"))
 			{
-				num = 0;
+				wartosc = 0;
 			}
-			panel.gracz.DNA(num);
+			panel.gracz.DNA(wartosc);
 		}
 	}
 	
@@ -231,10 +231,10 @@ public class Dane : MonoBehaviour
 		{
 			// Starts at -1 so a fish killed, not eaten, leaves rozmiar + 1 steaks; size 0 still
 			// leaves one.
-			for (int num = -1; num < rozmiar; num++)
+			for (int i = -1; i < rozmiar; i++)
 			{
-				GameObject gameObject = Instantiate(panel.stek, transform.position + (Vector3)new Vector2(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f)), Quaternion.identity);
-				gameObject.GetComponent<Statyczne>().panel = panel;
+				GameObject stekKopia = Instantiate(panel.stek, transform.position + (Vector3)new Vector2(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f)), Quaternion.identity);
+				stekKopia.GetComponent<Statyczne>().panel = panel;
 			}
 		}
 		// The panel is notified last, after steaks spawn, while transform is still valid.

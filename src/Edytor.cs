@@ -50,7 +50,7 @@ public class Edytor : MonoBehaviour
 
 		float wysokosc = -10;
 		Texture2D tekstura = new Texture2D(1, 1); //tymczasowy pojemnik na wczytaną tekstyrę
-		bool obrazek = tekstura.LoadImage(File.ReadAllBytes(lokalizacja + "Tekstura" + profil + ".png")); //wczytywanie tekstury pliku
+		tekstura.LoadImage(File.ReadAllBytes(lokalizacja + "Tekstura" + profil + ".png")); //wczytywanie tekstury pliku
 		Color32[] piksele = tekstura.GetPixels32(); //przypisanie pikseli obrazka do tablicy
 		aktualnaTekstura = new Texture2D(512, 256); //wielkość liny użytej do zapisu tekstury; zmieniania od tej wartości spowoduje graficzne zniszczenie rybika
 		aktualnaTekstura.SetPixels32(piksele); //przypisanie odczytanego obrazka na aktualną teksturę
@@ -281,11 +281,11 @@ public class Edytor : MonoBehaviour
 		if(lista[id]) return lista[id]; //zwracanie istniejącej kopii
 		Transform modelUlepszenie = Instantiate(oryginal.gameObject).transform; //tworzenie kopii
 		modelUlepszenie.name = oryginal.name; //przypisywanie nazwy
-		Animation animaation = modelUlepszenie.GetComponentInChildren<Animation>(); //pobieranie animacji
+		Animation animacja = modelUlepszenie.GetComponentInChildren<Animation>(); //pobieranie animacji
 
-		if(animaation) //przyjmowanie czasu trwania animacji z oryginału
+		if(animacja) //przyjmowanie czasu trwania animacji z oryginału
 			if(modelUlepszenie.name=="Ogon" || modelUlepszenie.name=="Pletwa") //nie wszystkie obiekty posiadają animacje
-				animaation["Passive"].time = oryginal.GetComponentInChildren<Animation>()["Passive"].time;
+				animacja["Passive"].time = oryginal.GetComponentInChildren<Animation>()["Passive"].time;
 
 		if(modelUlepszenie.name=="Ogon" || modelUlepszenie.name=="Pletwa")
 		{
@@ -370,9 +370,9 @@ public class Edytor : MonoBehaviour
 	public virtual int ZwracanieId(string nazwa) //zwraca wartość ID obiektu
 	{
 		int id = 0;
-		foreach(GameObject ua in ulepszenia)
+		foreach(GameObject ulepszenie in ulepszenia)
 		{
-			if(ua.name == nazwa) return id;
+			if(ulepszenie.name == nazwa) return id;
 			id++;
 		}
 		// Returns −1 for an unknown name; callers use this result as an array index without
@@ -382,8 +382,8 @@ public class Edytor : MonoBehaviour
 
 	public virtual GameObject ZwracanieObiekt(string nazwa) //zwraca obiekt w jednym z tablic obiektów ulepszeń
 	{
-		foreach(GameObject ua in ulepszenia)
-			if(ua.name == nazwa) return ua;
+		foreach(GameObject ulepszenie in ulepszenia)
+			if(ulepszenie.name == nazwa) return ulepszenie;
 		return null;
 	}
 
@@ -441,12 +441,12 @@ public class Edytor : MonoBehaviour
 				modelUlepszenie.gameObject.SetActive(true); //włączenie obiektu oryginalnego
 				modelUlepszenie2.gameObject.SetActive(true); //włączenie obiektu lustrzanego
 			}
-			RaycastHit yt; //wynik rzutowania
-			if(!oko) yt = WskazaneMiejsce(kursor); //miejsce wskazywane w podglądzie
-			else yt = WskazaneMiejsceGora(kursor); //miejsce nad rybką
+			RaycastHit trafienie; //wynik rzutowania
+			if(!oko) trafienie = WskazaneMiejsce(kursor); //miejsce wskazywane w podglądzie
+			else trafienie = WskazaneMiejsceGora(kursor); //miejsce nad rybką
 			Vector3 punkt = new Vector3(); //punkt docelowy
 
-			if(!yt.transform) //jeśli poza rybką
+			if(!trafienie.transform) //jeśli poza rybką
                 if(!oko) //jeśli nie oko
                 {
                     // Off the body, the part snaps to the top or bottom limit measured in Start,
@@ -456,7 +456,7 @@ public class Edytor : MonoBehaviour
 				    punkt.x = 4.5f; //prawa strona rybki
 			    }
 			    else punkt = modelUlepszenie.position; //zablokowanie ruchu obiektu
-			else /*jeśli nad rybką*/ punkt = yt.point; //pobranie miejsca wskazanego z offsetem dla skalowania
+			else /*jeśli nad rybką*/ punkt = trafienie.point; //pobranie miejsca wskazanego z offsetem dla skalowania
 
             if(!oko) punkt.z = 0; //zablokowanie głębokości
 			modelUlepszenie.position = punkt; //ustawienie pozycji oryginalnego obiektu
@@ -475,10 +475,10 @@ public class Edytor : MonoBehaviour
 				{
 					float wysokosc = modelUlepszenie.position.y;
 					Vector2 boxTymczas = graniceBox + new Vector2(wysokosc, wysokosc); //przeliczanie biegunów hitboxa
-					yt = WskazaneMiejsce(new Vector2(kursor.x, boxTymczas.x)); //dolny biegun hitboxa
-					punkt.x = yt.distance; //dystans dolnego bieguna
-					yt = WskazaneMiejsce(new Vector2(kursor.x, boxTymczas.y)); //górny biegun hitboxa
-					punkt.y = yt.distance; //dystans górnego bieguna
+					trafienie = WskazaneMiejsce(new Vector2(kursor.x, boxTymczas.x)); //dolny biegun hitboxa
+					punkt.x = trafienie.distance; //dystans dolnego bieguna
+					trafienie = WskazaneMiejsce(new Vector2(kursor.x, boxTymczas.y)); //górny biegun hitboxa
+					punkt.y = trafienie.distance; //dystans górnego bieguna
 					// The tilt follows the surface slope across the part height: if the ray
 					// distances differ by 0.5 over a height of 1, atan(0.5) ≈ 26.6°, and the angle
 					// is negated.
@@ -597,10 +597,10 @@ public class Edytor : MonoBehaviour
 			{
 				// A cancelled edit removes the part entirely, such as when it is dragged off the
 				// board or onto a spot that is taken.
-				int id_ = IdObiekt(modelUlepszenie); //wykrycie obiektu wzorcowego
-				listaObiekt.RemoveAt(id_); //odrzucenia ulepszenia oryginalnego przy edycji
-				listaObiekt2.RemoveAt(id_); //odrzucenia ulepszenia lustrzanego przy edycji
-				listaRozmiar.RemoveAt(id_); //odrzucenia ulepszenia rozmiaru przy edycji
+				int indeks = IdObiekt(modelUlepszenie); //wykrycie obiektu wzorcowego
+				listaObiekt.RemoveAt(indeks); //odrzucenia ulepszenia oryginalnego przy edycji
+				listaObiekt2.RemoveAt(indeks); //odrzucenia ulepszenia lustrzanego przy edycji
+				listaRozmiar.RemoveAt(indeks); //odrzucenia ulepszenia rozmiaru przy edycji
 				// Removing the last part of an evolution refunds price × level and resets that
 				// level to 0; ids 8 and 9 may have several parts, so the reset waits until none
 				// are left.
@@ -749,13 +749,13 @@ public class Edytor : MonoBehaviour
 		Vector3 klik = WskazanyPunkt(); //odczyt pozycji kursora
 		klik.x+=0.64f; //wyrównanie osi
 
-		float rozmiar2 = 4.68f; //połowa wielkości palety
+		float polowaPalety = 4.68f; //połowa wielkości palety
 		float procent = 1f / 18;
-		if(klik.x < -rozmiar2 || klik.x > rozmiar2 || klik.y < -rozmiar2 || klik.y > rozmiar2) return; //sprawdzanie czy kliknięto wewnątrz prtostokąta palety
+		if(klik.x < -polowaPalety || klik.x > polowaPalety || klik.y < -polowaPalety || klik.y > polowaPalety) return; //sprawdzanie czy kliknięto wewnątrz prtostokąta palety
 		// Clicks are snapped to 18 steps and then divided by 17, so the results run from 0 to 1
 		// inclusive. The left edge shows the full tint and the right edge is lighter.
-		float jasnosc = 1-Zaokraglanie((klik.x+rozmiar2)/(rozmiar2*2), procent); //określanie poziomu jasności [0 - czarny; 1 - aktualny kolor]
-		float odcien = Zaokraglanie((klik.y+rozmiar2)/(rozmiar2*2), procent); //określanie wartości koloru [wielokrotny mnożnik]
+		float jasnosc = 1-Zaokraglanie((klik.x+polowaPalety)/(polowaPalety*2), procent); //określanie poziomu jasności [0 - czarny; 1 - aktualny kolor]
+		float odcien = Zaokraglanie((klik.y+polowaPalety)/(polowaPalety*2), procent); //określanie wartości koloru [wielokrotny mnożnik]
 		float[] rgb = {kolor.r*255, kolor.g*255, kolor.b*255}; //zaokrąglony odczyt składowych koloru w palecie
 		for(int i = 0; i < 3; i++)
 		{
@@ -783,15 +783,15 @@ public class Edytor : MonoBehaviour
 
 	public virtual float Zaokraglanie(float liczba, float wartosc) //zaokrąglanie wartości koloru
 	{
-		float liczba2 = 0; //wyjściowa liczba
+		float kroki = 0; //wyjściowa liczba
 		while(liczba >= wartosc) //odliczanie kolejnych progów
 		{
 			liczba-=wartosc; //odejmowanie aktualnej procentowej wartości
-			liczba2++; //zwiększanie procenta o 1
+			kroki++; //zwiększanie procenta o 1
 		}
 		// This counts whole steps of wartosc; with wartosc = 1/18, a value of 1.0 gives 18 steps,
 		// except that float error can make it 17.
-		return liczba2/17; //odwracanie liczby
+		return kroki/17; //odwracanie liczby
 	}
 
 	public virtual void Kolor(Image obrazek) //pobieranie koloru z rozmytej palety palety
@@ -870,8 +870,8 @@ public class Edytor : MonoBehaviour
 
 	public virtual int IdObiekt(Transform obiekt) //pobiera id z zapisu obiektów
 	{
-		int lista = listaObiekt.Count; //pobieranie wielkości listy
-		for(int i = 0; i < lista; i++)
+		int rozmiar = listaObiekt.Count; //pobieranie wielkości listy
+		for(int i = 0; i < rozmiar; i++)
 			if((listaObiekt[i] && listaObiekt[i] == obiekt) || (listaObiekt2[i] && listaObiekt2[i] == obiekt)) return i;
 		return -1; //obiekt nie istnieje w liście
 	}

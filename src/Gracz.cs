@@ -61,28 +61,28 @@ public class Gracz : MonoBehaviour
 		//wczytywanie danych gracza
 
 		int profil = MenuGlowne.profil; this.gracz = this.dane.transform;
-		string ProsciePath = null;
-		if (!this.edytor) ProsciePath = "/data/data/com.ObvaLix.EVS2/files" + "\\";
+		string sciezka = null;
+		if (!this.edytor) sciezka = "/data/data/com.ObvaLix.EVS2/files" + "\\";
 
-		Transform bodySegment = this.dane.transform.GetChild(0).GetChild(0);
-		Transform rzeczyBody = this.dane.transform.GetChild(1);
+		Transform model = this.dane.transform.GetChild(0).GetChild(0);
+		Transform czesci = this.dane.transform.GetChild(1);
 
 		Zasoby zasoby = this.GetComponent<Zasoby>();
 
-		int liczby = bodySegment.childCount;
-		for (int i = 0; i < liczby; i++)
+		int iloscSegment = model.childCount;
+		for (int i = 0; i < iloscSegment; i++)
 		{
 			float odczyt = PlayerPrefs.GetFloat(profil + "Segment" + i);
-			Transform segment = bodySegment.GetChild(i);
+			Transform segment = model.GetChild(i);
 
 			// Only x and z are scaled from the saved value, so a segment's length along y stays
 			// unchanged.
 			segment.localScale = new Vector3(odczyt, 1, odczyt);
 		}
 
-		Texture2D skin = new Texture2D(1, 1);
-		skin.LoadImage(File.ReadAllBytes(ProsciePath + "Tekstura" + profil + ".png"));
-		this.dane.GetComponentInChildren<Renderer>().material.mainTexture = skin;
+		Texture2D skora = new Texture2D(1, 1);
+		skora.LoadImage(File.ReadAllBytes(sciezka + "Tekstura" + profil + ".png"));
+		this.dane.GetComponentInChildren<Renderer>().material.mainTexture = skora;
 
 		List<Animation> ogon = new List<Animation>(), pletwa = new List<Animation>();
 
@@ -125,21 +125,21 @@ public class Gracz : MonoBehaviour
 			Transform najblizszy = null;
 			// The part's child is attached to the body segment nearest in height, but only within
 			// 10 units; otherwise it stays null.
-			for (int a = 0; a < liczby; a++)
+			for (int a = 0; a < iloscSegment; a++)
 			{
-				float wynik = Mathf.Abs(dystans.y - bodySegment.GetChild(a).position.y);
-				if (wynik < odleglosc) { odleglosc = wynik; najblizszy = bodySegment.GetChild(a); }
+				float wynik = Mathf.Abs(dystans.y - model.GetChild(a).position.y);
+				if (wynik < odleglosc) { odleglosc = wynik; najblizszy = model.GetChild(a); }
 			}
 
 			int rozmiar = PlayerPrefs.GetInt(profil + "Rozmiar" + i);
-			Vector3 poProWielkosc = zasoby.ulepszenia[id].transform.localScale;
+			Vector3 rozmiarOryginalny = zasoby.ulepszenia[id].transform.localScale;
 
 			for (int b = 0; b < 2; b++)
 		{
 			if (!obiekt[b]) continue;
 
-			this.ZmianaRozmiar(rozmiar, poProWielkosc, obiekt[b]);
-			obiekt[b].parent = rzeczyBody;
+			this.ZmianaRozmiar(rozmiar, rozmiarOryginalny, obiekt[b]);
+			obiekt[b].parent = czesci;
 
 			if (id == 8) ogon.Add(obiekt[b].GetChild(0).GetComponent<Animation>());
 			else if (id == 9) pletwa.Add(obiekt[b].GetChild(0).GetComponent<Animation>());
@@ -168,8 +168,8 @@ public class Gracz : MonoBehaviour
 
 		bool tryb = false; if (PlayerPrefs.GetInt(1 + "Ustawienia") == 1) tryb = true;
 
-		Transform uiGot = this.pad.parent.parent.Find("Przyciski");
-		Transform uiGotGalazka = uiGot.GetChild(0);
+		Transform przyciski = this.pad.parent.parent.Find("Przyciski");
+		Transform wzorPrzycisku = przyciski.GetChild(0);
 		this.ikonyUlepszen = new Image[4];
 		int licznik = 0;
 
@@ -179,14 +179,14 @@ public class Gracz : MonoBehaviour
 		{
 			//UI
 
-			Transform UIgalaz = Instantiate(uiGotGalazka.gameObject).transform;
-			UIgalaz.SetParent(uiGot);
-			UIgalaz.localPosition = new Vector2(0, licznik * 1.5f);
-			UIgalaz.localRotation = Quaternion.identity;
+			Transform przycisk = Instantiate(wzorPrzycisku.gameObject).transform;
+			przycisk.SetParent(przyciski);
+			przycisk.localPosition = new Vector2(0, licznik * 1.5f);
+			przycisk.localRotation = Quaternion.identity;
 
-			UIgalaz.name = i + string.Empty;
-			UIgalaz.GetComponent<Image>().sprite = zasoby.ikonyUlepszen[i];
-			this.ikonyUlepszen[i] = UIgalaz.GetComponent<Image>();
+			przycisk.name = i + string.Empty;
+			przycisk.GetComponent<Image>().sprite = zasoby.ikonyUlepszen[i];
+			this.ikonyUlepszen[i] = przycisk.GetComponent<Image>();
 
 			if (tryb) { var kolor = this.ikonyUlepszen[i].color; kolor.a = 0.4f; this.ikonyUlepszen[i].color = kolor; }
 			
@@ -195,7 +195,7 @@ public class Gracz : MonoBehaviour
 
 		// The template button is removed once copies are made, so it can never be clicked as an
 		// ability.
-		Destroy(uiGotGalazka.gameObject);
+		Destroy(wzorPrzycisku.gameObject);
 
 		//koniec
 

@@ -48,19 +48,19 @@ public class MenuGlowne : MonoBehaviour
 		else
 			Destroy(reklamaObiekt);
 
-		Transform Kontroler = GameObject.FindGameObjectWithTag("Audio").transform;
+		Transform kontroler = GameObject.FindGameObjectWithTag("Audio").transform;
 
 		if (!audioKontroler)
-			audioKontroler = Kontroler.GetComponent<Audio>();
+			audioKontroler = kontroler.GetComponent<Audio>();
 
-		Kontroler = transform.Find("Opcje");
+		kontroler = transform.Find("Opcje");
 
 		for (var i = 0; i < 3; i++)
 		{
 			var ustawienie = PlayerPrefs.GetInt(i + "Ustawienia");
 			if (Konwertowanie(ustawienie))
 			{
-				Kontroler.GetChild(i).GetChild(0).GetChild(0).GetChild(0).GetComponent<Image>().enabled = true;
+				kontroler.GetChild(i).GetChild(0).GetChild(0).GetChild(0).GetComponent<Image>().enabled = true;
 				if (i == 2)
 					audioKontroler.Tryb(false);
 			}
@@ -73,13 +73,13 @@ public class MenuGlowne : MonoBehaviour
 
 	public virtual void StanProfilu(int i)
 	{
-		Transform Obiekt = profilObiekt.GetChild(i);
+		Transform obiekt = profilObiekt.GetChild(i);
 
 		if (PlayerPrefs.HasKey(i + "Nazwa"))
 		{
-			Obiekt.GetChild(0).GetComponent<Text>().text = PlayerPrefs.GetString(i + "Nazwa");
+			obiekt.GetChild(0).GetComponent<Text>().text = PlayerPrefs.GetString(i + "Nazwa");
 
-			Obiekt.GetChild(1).GetComponent<Text>().text = "Lv. " + Mathf.Clamp(PlayerPrefs.GetInt(i + "Mapa") + 1, 1, 20);
+			obiekt.GetChild(1).GetComponent<Text>().text = "Lv. " + Mathf.Clamp(PlayerPrefs.GetInt(i + "Mapa") + 1, 1, 20);
 		}
 		else
 		{
@@ -88,9 +88,9 @@ public class MenuGlowne : MonoBehaviour
 			// the three hidden fields.
 			for (g = 0; g < 3; g++)
 			{
-				Obiekt.GetChild(g).gameObject.SetActive(false);
+				obiekt.GetChild(g).gameObject.SetActive(false);
 			}
-			Obiekt.GetChild(g).gameObject.SetActive(true);
+			obiekt.GetChild(g).gameObject.SetActive(true);
 		}
 	}
 
@@ -191,13 +191,13 @@ public class MenuGlowne : MonoBehaviour
 
 	public virtual void Cofnij()
 	{
-		var count = aktywnosc.Count;
-		if (count == 0)
+		var ilosc = aktywnosc.Count;
+		if (ilosc == 0)
 			return;
 
-		var x = aktywnosc[count - 1];
-		NoweOkno(x);
-		aktywnosc.Remove(x);
+		var poprzednie = aktywnosc[ilosc - 1];
+		NoweOkno(poprzednie);
+		aktywnosc.Remove(poprzednie);
 	}
 
 	public virtual void Baner()

@@ -72,8 +72,8 @@ public class Panel : MonoBehaviour {
 		// Setting 0 equal to 1 hides all images under the pad's parent. Setting 2 equal to 0 turns
 		// sound on.
 		if (PlayerPrefs.GetInt(0 + "Ustawienia") == 1) {
-			Image[] ua = gracz.pad.parent.GetComponentsInChildren<Image>();
-			for (int i = 0, listLength = ua.Length; i < listLength; i++) ua[i].enabled = false;
+			Image[] obrazy = gracz.pad.parent.GetComponentsInChildren<Image>();
+			for (int i = 0, listLength = obrazy.Length; i < listLength; i++) obrazy[i].enabled = false;
 		}
 
 		if (PlayerPrefs.GetInt(2 + "Ustawienia") == 0) dzwiek = true;
@@ -86,7 +86,7 @@ public class Panel : MonoBehaviour {
 		MenuGlowne.reklama.SendMessage("Wlaczanie", mapaId);
 	}
 
-	public void DzwiekNieznaneId(Dane dane) {
+	public void DzwiekJedzenia(Dane dane) {
 		if (!dzwiek) return;
 		int id;
 		if (dane.glonojad) id = 2; else id = 3;
@@ -232,13 +232,13 @@ public class Panel : MonoBehaviour {
 	public void AktualizacjaPasek(Dane dane, Transform obiekt) {
 		if (!obiekt) obiekt = NowyPasek(dane);
 		Image aktualny = obiekt.GetChild(0).GetChild(0).GetComponent<Image>();
-		float temp = (float)dane.zdrowie / dane.maksymalneZdrowie;
+		float ulamek = (float)dane.zdrowie / dane.maksymalneZdrowie;
 		// Full health gives a 0.2/0.8 red/green mix; zero health gives 0.8/0.2.
-		float red = temp * 0.6f + 0.2f;
-		float texX = temp * 1.5f;
+		float zielony = ulamek * 0.6f + 0.2f;
+		float szerokosc = ulamek * 1.5f;
 		// Changes only the width, to health fraction × 1.5, and keeps the height.
-		aktualny.rectTransform.sizeDelta = aktualny.rectTransform.sizeDelta + new Vector2(texX - aktualny.rectTransform.sizeDelta.x, 0);
-		aktualny.color = new Color(1 - red, red, 0, 1);
+		aktualny.rectTransform.sizeDelta = aktualny.rectTransform.sizeDelta + new Vector2(szerokosc - aktualny.rectTransform.sizeDelta.x, 0);
+		aktualny.color = new Color(1 - zielony, zielony, 0, 1);
 	}
 
 	/// <summary>
@@ -247,8 +247,8 @@ public class Panel : MonoBehaviour {
 	/// </summary>
 	public void MartwaJednostka(Transform obiekt, int id) {
 		int i = 0;
-		foreach (Transform forTransform in stworzenia) {
-			if (obiekt == forTransform) {
+		foreach (Transform element in stworzenia) {
+			if (obiekt == element) {
 				stworzenia.RemoveAt(i);
 				wrogowie.RemoveAt(i);
 				dodatkowyObrot.RemoveAt(i);
@@ -322,14 +322,14 @@ public class Panel : MonoBehaviour {
 			Dane dane = stwor.GetComponent<Dane>();
 			if (dane.pasek) dane.pasek.localPosition = stwor.position;
 			if (dane.nieruchoma) continue;
-			Transform waz = wrogowie[iGlobal];
+			Transform cel = wrogowie[iGlobal];
 			float predkosc = 0.8f;
 			Quaternion obroc = stwor.rotation;
-			if (waz) {
+			if (cel) {
 				predkosc = 1;
 				// Offsets below 360 are added to the facing angle; 360 selects the plain heading.
-				if (dodatkowyObrot[iGlobal] < 360) obroc = ObrotPunktyDodatek(stwor.position, waz.position, dodatkowyObrot[iGlobal]);
-				else obroc = ObrotPunkty(stwor.position, waz.position);
+				if (dodatkowyObrot[iGlobal] < 360) obroc = ObrotPunktyDodatek(stwor.position, cel.position, dodatkowyObrot[iGlobal]);
+				else obroc = ObrotPunkty(stwor.position, cel.position);
 			}
 			stwor.GetComponent<Dane>().Ruch(predkosc, obroc, false);
 		}
@@ -363,47 +363,47 @@ public class Panel : MonoBehaviour {
 			Vector3 pozycjaStwor = stwor.position;
 			Transform cel = null;
 			float odleglosc = poleWidzenia;
-			float temp = Vector2.Distance(pozycjaStwor, pozycjaGracza);
-			if (temp > znikanie) {
+			float dystans = Vector2.Distance(pozycjaStwor, pozycjaGracza);
+			if (dystans > znikanie) {
 				// Creatures beyond znikanie die at end of frame, after this foreach over
 				// stworzenia has finished.
 				StartCoroutine(MartwaJednostkaCoroutine(dane));
 				iGlobal++;
 				continue;
-			} else if (temp < odleglosc && !graczNiewidzialnosc) {
+			} else if (dystans < odleglosc && !graczNiewidzialnosc) {
 				// Non-grazers chase the player when sizes differ. Grazers chase only a player
 				// larger than themselves.
 				if (!glonojad && rozmiarStwor != rozmiarGracza || glonojad && rozmiarStwor < rozmiarGracza) {
 					cel = gracz.gracz;
 				}
 			}
-			if (!cel) foreach (Transform temp1 in stworzenia) {
-				Dane temp1dane = temp1.GetComponent<Dane>();
+			if (!cel) foreach (Transform kandydat in stworzenia) {
+				Dane daneKandydat = kandydat.GetComponent<Dane>();
 				// Skips candidates the creature cannot target by size. The nearest remaining one
 				// within poleWidzenia wins, because odleglosc shrinks as matches are found.
-				if (!glonojad && rozmiarStwor == temp1dane.rozmiar || glonojad && rozmiarStwor >= temp1dane.rozmiar) continue;
-				temp = Vector2.Distance(pozycjaStwor, temp1.position);
-				if (temp < odleglosc){
-					cel = temp1;
-					odleglosc = temp;
+				if (!glonojad && rozmiarStwor == daneKandydat.rozmiar || glonojad && rozmiarStwor >= daneKandydat.rozmiar) continue;
+				dystans = Vector2.Distance(pozycjaStwor, kandydat.position);
+				if (dystans < odleglosc){
+					cel = kandydat;
+					odleglosc = dystans;
 				}
 			}
 			if (!cel && glonojad) {
-				foreach (Transform temp1 in glony) {
-					temp = Vector2.Distance(pozycjaStwor, temp1.position);
-						if (temp < odleglosc){
-						cel = temp1;
-						odleglosc = temp;
+				foreach (Transform kandydat in glony) {
+					dystans = Vector2.Distance(pozycjaStwor, kandydat.position);
+						if (dystans < odleglosc){
+						cel = kandydat;
+						odleglosc = dystans;
 					}
 				}
 			}
-			Transform temp2 = wrogowie[iGlobal];
+			Transform staryCel = wrogowie[iGlobal];
 			// While unik is set, the creature drops its target every search.
 			if (dane.unik) {
 				wrogowie[iGlobal] = null;
 				dodatkowyObrot[iGlobal] = 360;
 			} else if (cel){
-				if (cel != temp2){
+				if (cel != staryCel){
 					// An algae target or a target no bigger than the creature gets a straight
 					// approach (360). A bigger target gets an offset of 120–240°, so the creature
 					// turns away from it. The offset is only rolled when the target changes.
@@ -451,20 +451,20 @@ public class Panel : MonoBehaviour {
 		float wartosc = 13 * tablica[2];
 		float czasTrwania = 6 * tablica[0];
 		float oczekiwanie = 15 * tablica[1];
-		float q2 = 0;
-		while (q2 < czasTrwania){
+		float czas = 0;
+		while (czas < czasTrwania){
 			dane.ruch = true;
-			dane.speed = wartosc - q2 / czasTrwania * wartosc;
+			dane.speed = wartosc - czas / czasTrwania * wartosc;
 			// The boost ends early once the decaying speed drops to the creature's base speed.
 			if (dane.speed <= dane.predkosc) break;
 			yield return new WaitForEndOfFrame();
 			if (!dane) yield break;
-			q2 += Time.deltaTime;
+			czas += Time.deltaTime;
 		}
 		dane.speed = dane.predkosc;
 		dane.blokadaRuch = false;
-		// Subtracting q2 makes the cooldown count from the start of the boost rather than its end.
-		yield return new WaitForSeconds(oczekiwanie - q2);
+		// Subtracting czas makes the cooldown count from the start of the boost rather than its end.
+		yield return new WaitForSeconds(oczekiwanie - czas);
 		if (!dane) yield break;
 		dane.uzyto[id] = false;
 		gracz.ikonyUlepszen[id].enabled = true;
@@ -479,7 +479,7 @@ public class Panel : MonoBehaviour {
 		gracz.ikonyUlepszen[id].enabled = false;
 		Transform efekt = Instantiate(particleTrucizna).transform;
 		ParticleSystem particle = efekt.GetComponentInChildren<ParticleSystem>();
-		ParticleSystem.Particle[] system = {};
+		ParticleSystem.Particle[] czastki = {};
 		anime.Play("Enable");
 		float[] tablica = TablicaWartosci(dane.ulepszenia[id]);
 		float wartosc = 12 * tablica[2];
@@ -502,14 +502,14 @@ public class Panel : MonoBehaviour {
 			// The first damage pass waits 0.8 s, then repeats every 0.15 s. Each pass hits every
 			// live particle's circle.
 			if (czas > warunek){
-				if (system.Length < particle.main.maxParticles)
-					system = new ParticleSystem.Particle[particle.main.maxParticles];
-				int particlesIlosc = particle.GetParticles(system);
+				if (czastki.Length < particle.main.maxParticles)
+					czastki = new ParticleSystem.Particle[particle.main.maxParticles];
+				int particlesIlosc = particle.GetParticles(czastki);
 				// The coroutine only leaves the loop once the stopped system has no particles
 				// left. The cooldown starts after that.
 				if (particlesIlosc == 0) break;
 				for (int q = 0; q < particlesIlosc; q++){
-					ParticleSystem.Particle jednostka = system[q];
+					ParticleSystem.Particle jednostka = czastki[q];
 					// GetCurrentColor returns Color32, so alpha is 0–255. Fading particles deal
 					// proportionally less damage, truncated to int.
 					float obrazenia = wartosc * (jednostka.GetCurrentColor(particle).a / 255.0f);

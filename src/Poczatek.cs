@@ -33,10 +33,10 @@ public class Poczatek : MonoBehaviour
     public void ZmianaRozmiar(Transform obiekt)
     {
         var segment = int.Parse(obiekt.parent.name);
-        var licza = int.Parse(obiekt.name)*0.1f;
+        var liczba = int.Parse(obiekt.name)*0.1f;
         // Each press changes the size by name times 0.1 and keeps it within 1 to 2, e.g. 1.9 plus
         // 0.3 gives 2.
-        rozmiar[segment] = Mathf.Clamp(rozmiar[segment]+licza, 1, 2);
+        rozmiar[segment] = Mathf.Clamp(rozmiar[segment]+liczba, 1, 2);
         model.Find("Segment"+segment).localScale = new Vector3(rozmiar[segment], 1, rozmiar[segment]);
     }
 

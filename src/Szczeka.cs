@@ -47,7 +47,7 @@ public class Szczeka : MonoBehaviour
 
 	public IEnumerator Konsumpcja()
 	{
-		// Halves nothing here: speed is doubled and movement and turning are locked;
+		// Speed is doubled and movement and turning are locked;
 		// ZmianaDane(0.5F) below undoes both.
 		ZmianaDane(2, true);
 		Transform obiekt = dane.transform;

@@ -231,16 +231,13 @@ public class Zasoby : MonoBehaviour
 			}
 		};
 		
-		//rozmiar pierwszej tablicy
-		var warunek = organizmy.Length;
-		
 		//przechowywanie wszystkich organizmow
-		var lista1 = new List<GameObject>();
-		var lista2 = new List<int>();
-		var lista3 = new List<int>();
+		var listaOrganizmy = new List<GameObject>();
+		var listaPredkosc = new List<int>();
+		var listaObrotPredkosc = new List<int>();
 		var rozmiar = new List<int>();
 		var prawdopodobienstwo = new List<float>();
-		int suma;
+		int idOrganizm;
 		
 		//definiowanie poczatku
 		var poczatek = mapa*2;
@@ -273,16 +270,16 @@ public class Zasoby : MonoBehaviour
 				
 				//licznik posiadanego typu
 				var liczba = typ[cyfra];
-				var dodatnia = 0;
+				var wariant = 0;
 				
 				//sprawdzenie ile jest juz takich liczb w tablicy przed ta
 				int q;
 				// Counts earlier occurrences of the same type, which picks the variant number in
 				// the texture name.
-				for (q = 0; q < cyfra; q++) if (typ[q] == liczba) dodatnia++;
+				for (q = 0; q < cyfra; q++) if (typ[q] == liczba) wariant++;
 				
 				//dodanie zera
-				var nazwa = "0"+liczba+"T"+dodatnia;
+				var nazwa = "0"+liczba+"T"+wariant;
 				// Pads the type to three digits. Type 2, first variant, gives "002T0"; type 12
 				// gives "012T0".
 				if (liczba < 10) nazwa = "0"+nazwa;
@@ -291,34 +288,34 @@ public class Zasoby : MonoBehaviour
 				for (q = 0; q < materialTekstura.Length; q++) if (nazwa == materialTekstura[q].name) break;
 				
 				//pobieranie tekstury
-				var t = materialTekstura[q];
+				var tekstura = materialTekstura[q];
 				
 				//pobieranie oka
-				var o = materialOko[q];
-				// From here suma is the organism index, equal to the type number.
-				suma = liczba;
+				var oko = materialOko[q];
+				// The organism index equals the type number.
+				idOrganizm = liczba;
 				
 				//pobieranie ciala
-				var m = materialCialo[suma];
-				m.mainTexture = t;
+				var material = materialCialo[idOrganizm];
+				material.mainTexture = tekstura;
 				// Without an eye material, the eye colour is taken from the body material.
-				if (!o) o = m;
+				if (!oko) oko = material;
 				{
 					//znajduj oczy w obiekcie(s)
 					var j = 0;
-					var oczy = organizmy[suma].GetComponentsInChildren<Renderer>();
+					var oczy = organizmy[idOrganizm].GetComponentsInChildren<Renderer>();
 					for (var g = oczy.Length; j < g; j++) if (oczy[j].name.Contains("Oko") || oczy[j].transform.parent.name.Contains("Oko")){
 							var mat = oczy[j].sharedMaterials;
-							oczy[j].sharedMaterials[1].color = o.color;
+							oczy[j].sharedMaterials[1].color = oko.color;
 							oczy[j].sharedMaterials = mat;
 					}
 				}
 			}
-			else suma = 0;
+			else idOrganizm = 0;
 			//dodaj organizm do list
-			lista1.Add(organizmy[suma]);
-			lista2.Add(organizmyPredkosc[suma]);
-			lista3.Add(organizmyObrotPredkosc[suma]);
+			listaOrganizmy.Add(organizmy[idOrganizm]);
+			listaPredkosc.Add(organizmyPredkosc[idOrganizm]);
+			listaObrotPredkosc.Add(organizmyObrotPredkosc[idOrganizm]);
 			// Slots are paired by size: i=0 gives 0, i=1 and 2 give 1, up to i=7 and 8, which give
 			// 4.
 			rozmiar.Add((i+1)/2);
@@ -328,15 +325,15 @@ public class Zasoby : MonoBehaviour
 		
 		//zwolnienie organizmow
 		int wartosc = (int)(5 - mapa*0.25f);
-		for (i = 0; i < lista2.Count; i++){
-			lista2[i] = lista2[i] - wartosc;
-			lista3[i] = lista3[i] - wartosc;
+		for (i = 0; i < listaPredkosc.Count; i++){
+			listaPredkosc[i] = listaPredkosc[i] - wartosc;
+			listaObrotPredkosc[i] = listaObrotPredkosc[i] - wartosc;
 		}
 		
 		//przypisywanie tablic
-		panel.organizmy = lista1.ToArray();
-		panel.organizmyPredkosc = lista2.ToArray();
-		panel.organizmyObrotPredkosc = lista3.ToArray();
+		panel.organizmy = listaOrganizmy.ToArray();
+		panel.organizmyPredkosc = listaPredkosc.ToArray();
+		panel.organizmyObrotPredkosc = listaObrotPredkosc.ToArray();
 		panel.rozmiary = rozmiar.ToArray();
 		panel.prawdopodobienstwo = prawdopodobienstwo.ToArray();
 		
